@@ -4,8 +4,6 @@ using System; using System.Runtime.InteropServices;namespace GalvaLin {
     /// </summary>
     public partial class DlgAnno
     {
-        private System.ComponentModel.IContainer components = null;
-
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -331,27 +329,5 @@ using System; using System.Runtime.InteropServices;namespace GalvaLin {
         }
 
         #endregion
-
-        private System.Windows.Forms.Button buttonCancel;
-        private System.Windows.Forms.Button buttonOK;
-        private System.Windows.Forms.Label label9;
-        private System.Windows.Forms.Label lblScale;
-        public System.Windows.Forms.ComboBox cmbScale;
-        private System.Windows.Forms.Label lblEngine;
-        public System.Windows.Forms.ComboBox cmbEngine;
-        private System.Windows.Forms.GroupBox groupBox1;
-        private System.Windows.Forms.GroupBox groupBox2;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Button btnSymbol;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label labFont;
-        private System.Windows.Forms.ComboBox cmbAnnField;
-        private System.Windows.Forms.ComboBox cmbFieldRotate;
-        private System.Windows.Forms.ComboBox cmbFieldVert;
-        private System.Windows.Forms.GroupBox groupBox4;
-        private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.RadioButton radioRotationArith;
-        private System.Windows.Forms.RadioButton radioRotationGeo;
     }
 }

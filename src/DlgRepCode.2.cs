@@ -1,3 +1,7 @@
+/*
+ * Collects the code field and an optional rotation-angle field for code-based symbolization.
+ * OK stores the rotation type in pubMap.Type_Rotation and refuses an empty code field.
+ */
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -38,6 +42,12 @@ namespace GalvaLin
       
         private void DlgRep_Load(object sender, EventArgs e)
         {
+            // A nonzero dongle status leaves the angle box disabled, showing its default "[空]".
+            if (DogCheck.CheckDogStatus() > 0u)
+            {
+                this.cmbFieldAngle.Enabled = false;
+            }
+
             if (pubMap.Type_Rotation == esriSymbolRotationType.esriRotateSymbolGeographic)
             {
                 radioRotationGeo.Checked = true;

@@ -5,6 +5,7 @@
  * field is non-empty. GetSymbol finds a named symbol in a style gallery and returns a copy.
  */
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -71,6 +72,11 @@ namespace GalvaLin
 		public DlgRepStylePoint()
 		{
 			this.InitializeComponent();
+		}
+
+		// No rule list of its own: the caller's dictionaries are taken and left as given.
+		public DlgRepStylePoint(Dictionary<string, string> dicMark, Dictionary<string, string> dicLine, Dictionary<string, string> dicFill) : this()
+		{
 		}
 
 		private void DlgRepStylePoint_Load(object sender, EventArgs e)

@@ -11,8 +11,15 @@ using log4net.Plugin;
 
 namespace GalvaLin
 {
+    /// <summary>
+    /// Static log4net wrapper. The named loggers "loginfo" and "logerror" must be defined in the
+    /// loaded configuration.
+    /// </summary>
     public class LogHelper
     {
+        /// <summary>
+        /// Only static members are used, so instances are blocked.
+        /// </summary>
         private LogHelper()
         {
         }
@@ -25,6 +32,9 @@ namespace GalvaLin
         public static readonly ILog logerror = log4net.LogManager.GetLogger("logerror");
 
         //log4net日志组件的配置
+        /// <summary>
+        /// default config load
+        /// </summary>
         public static void SetConfig()
         {
             // With no argument, log4net reads its settings from the application configuration
@@ -33,12 +43,19 @@ namespace GalvaLin
         }
 
         //log4net日志组件的配置
+        /// <summary>
+        /// load specific config file
+        /// </summary>
         public static void SetConfig(FileInfo configFile)
         {
             log4net.Config.XmlConfigurator.Configure(configFile);
         }
 
         //普通日志组件记录日志信息的方法
+        /// <summary>
+        /// 记录日志【loginfo】
+        /// </summary>
+        /// <param name="info"></param>
         public static void WriteLog(string info)
         {
             // The level check skips the call entirely when info logging is switched off in the
@@ -50,6 +67,10 @@ namespace GalvaLin
         }
 
         //错误日志组件记录日志信息的方法
+        /// <summary>
+        /// 记录日志【logerror】
+        /// </summary>
+        /// <param name="info"></param>
         public static void WriteLog(string info, System.Exception se)
         {
             if (logerror.IsErrorEnabled)

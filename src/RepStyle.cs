@@ -27,6 +27,8 @@ namespace GalvaLin
     {
         /// <summary>
         /// 解析颜色值方法
+        /// Builds a colour from a packed integer according to pubMap.Type_ColorModel; any other
+        /// model yields black RGB.
         /// </summary>
         /// <param name="sColor">颜色值</param>
         /// <returns></returns>

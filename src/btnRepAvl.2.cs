@@ -15,12 +15,8 @@ namespace GalvaLin
     /// <summary>
     /// Add-in button that applies AVL legend files to the visible feature layers of the map.
     /// </summary>
-    public class btnRepAvl : ESRI.ArcGIS.Desktop.AddIns.Button
+    public partial class btnRepAvl : ESRI.ArcGIS.Desktop.AddIns.Button
     {
-        public btnRepAvl()
-        {
-        }
-
         protected override void OnClick()
         {
             IMap pMap = ArcMap.Document.FocusMap;
@@ -61,19 +57,15 @@ namespace GalvaLin
             pStatusBar.set_Message(0, "完成样式配置");
         }
 
-        protected override void OnUpdate()
-        {
-            IMap pMap = ArcMap.Document.FocusMap;
-            Enabled = pMap.LayerCount > 0;
-        }
-
         private void RenderLayerWithAVL(IGeoFeatureLayer pGFLyr, string pathOfAVL, string sRotateField)
         {
             IAVObjectConverter pAVCreateLegend = new AVObjectConverter() as IAVObjectConverter;
+            // 读取为AVObjectCollection
             pAVCreateLegend.ReadObjects(pathOfAVL);
             pAVCreateLegend.Reset();
             try
             {
+                // 找到第一个图例。
                 IAVObject pAVObj = pAVCreateLegend.NextObject();
                 // Only the first object of type "Legend" is used; if the file has none, the layer
                 // keeps its renderer.
@@ -84,6 +76,7 @@ namespace GalvaLin
 
                 if (pAVObj != null)
                 {
+                    // 转换为图层渲染器
                     IFeatureRenderer pRender = pAVCreateLegend.ConvertLegend(pAVObj);
                     // This placeholder means "no rotation field".
                     if (sRotateField == "[空]")
@@ -103,6 +96,7 @@ namespace GalvaLin
                         }
                     }
 
+                    // 赋值
                     pGFLyr.Renderer = pRender;
                 }
             }
@@ -121,6 +115,7 @@ namespace GalvaLin
 
         private void RenderAllLayersAVL(IMap pMap, string pathOfAVL, string sRotateField)
         {
+            // 针对每个图层匹配图例
             ESRI.ArcGIS.esriSystem.UID pFuuUID = new UIDClass();
             pFuuUID.Value = "{E156D7E5-22AF-11D3-9F99-00C04F6BC78E}"; // FeatureLayer
 
@@ -141,6 +136,7 @@ namespace GalvaLin
                 string avl = pathOfAVL + @"\" + pGFLyr.Name + ".AVL";
                 if (System.IO.File.Exists(avl))
                 {
+                    // 符号化
                     RenderLayerWithAVL(pGFLyr, avl, sRotateField);
                     // This counts layers with a matching file, whether or not styling succeeded.
                     count++;

@@ -25,16 +25,12 @@ namespace GalvaLin
     /// <summary>
     /// This is the code that wires in the button to the ArcMap Application.
     /// </summary>
-    public class btnRepCode : ESRI.ArcGIS.Desktop.AddIns.Button
+    public partial class btnRepCode : ESRI.ArcGIS.Desktop.AddIns.Button
     {
         private Dictionary<string, string> dicMarkSymbol = new Dictionary<string, string>();
         private Dictionary<string, string> dicLineSymbol = new Dictionary<string, string>();
         private Dictionary<string, string> dicFillSymbol = new Dictionary<string, string>();
 
-        public btnRepCode()
-        {
-        }
-		
         protected override void OnClick()
         {
             // Runs only on the focus map; with no layers there is nothing to style, so the dialog
@@ -61,6 +57,8 @@ namespace GalvaLin
                 RenderAllLayersCode(pMap, sRepField, sRotateField);
                 pMap.DelayEvents(false);
                 pMap.DelayDrawing(false);
+                // UpdateContents rebuilds the table of contents so the new unique value legends
+                // show.
                 ArcMap.Document.UpdateContents();
                 ArcMap.Document.ActiveView.Refresh();
                 pStatus.PlayProgressAnimation(false);
@@ -72,14 +70,6 @@ namespace GalvaLin
             dicLineSymbol.Clear();
             dicFillSymbol.Clear();
             return;
-        }
-		
-        protected override void OnUpdate()
-        {
-            IMap pMap = ArcMap.Document.FocusMap;
-            // Enabled only while the focus map holds at least one layer, matching the early return
-            // in OnClick.
-            Enabled = (pMap.LayerCount>0);
         }
 
         /// <summary>
@@ -241,9 +231,12 @@ namespace GalvaLin
             }
             finally
             {
+                // The recycling cursor is released on every exit from the scan, including after a
+                // parse error.
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor);
             }
             //判断是否按方向字段定向
+            // The dialog's [空] entry means no rotation field.
             if (sRotateField == "[空]")
                 sRotateField = "";
             if (sRotateField.Length > 0)
@@ -442,9 +435,10 @@ namespace GalvaLin
             }
             catch (Exception ex)
             {
-                // An exception here is shown but not logged, and the layer still gets the renderer
+                // An exception here is shown and logged, and the layer still gets the renderer
                 // holding the values added before the failure.
                 MessageBox.Show(ex.Message);
+                LogHelper.WriteLog(ex.Message, ex);
             }
             finally
             {
@@ -475,8 +469,9 @@ namespace GalvaLin
             while ((pLayer = pEnumLayer.Next()) != null)
             {
                 IGeoFeatureLayer pGeoLyr = pLayer as IGeoFeatureLayer;
-                // Invisible or broken-source layers are skipped.
-                if (pGeoLyr.Valid && pGeoLyr.Visible)
+                // Invisible or broken-source layers, and layers without a feature class, are
+                // skipped.
+                if (pGeoLyr.Valid && pGeoLyr.Visible && pGeoLyr.FeatureClass != null)
                 {
                     //由于同一图层内可能会出现geometry类型不一致的情况，则应按类型过滤后再处理
                     if (pGeoLyr.FeatureClass.ShapeType == esriGeometryType.esriGeometryPoint)

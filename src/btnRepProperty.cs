@@ -73,6 +73,7 @@ namespace GalvaLin
                 pFeature = pFeatureCursor.NextFeature();
                 while (pFeature != null)
                 {
+                    // Takes the symbol the current renderer would draw for this feature.
                     IFeatureRenderer pRender = pGeoLyr.Renderer;
 
                     ISymbol pSymbol = pRender.get_SymbolByFeature(pFeature);
@@ -80,9 +81,13 @@ namespace GalvaLin
                     if (pSymbol is IMarkerSymbol)
                     {
                         IMarkerSymbol pMarkerSymbol = pSymbol as IMarkerSymbol;
+                        // Only marker sizes are written, and only if the size field exists;
+                        // colour, rotation and code fields are looked up but unused.
                         if (iFldSize >= 0)
                         {
                             double dblSize = pMarkerSymbol.Size;
+                            // The value goes into the feature buffer only; pFeature.Store is never
+                            // called.
                             pFeature.set_Value(iFldSize, dblSize);
                         }
                     }

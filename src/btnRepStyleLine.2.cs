@@ -19,13 +19,8 @@ namespace GalvaLin
     /// Toolbar button that restyles every valid, visible polyline layer with a unique-value
     /// renderer keyed on the style field, plus the size and color fields when they exist.
     /// </summary>
-    public class btnRepStyleLine : ESRI.ArcGIS.Desktop.AddIns.Button
+    public partial class btnRepStyleLine : ESRI.ArcGIS.Desktop.AddIns.Button
     {
-        string m_fStyleName = "";
-        string m_fSizeField = "";
-        string m_fColorField = "";
-        string m_sFieldDelimiter = "_";
-
         /// <summary>
         /// These three maps are handed to the dialog, and after it closes they are read as
         /// MapGIS-to-ArcGIS symbol name lookups.
@@ -33,10 +28,6 @@ namespace GalvaLin
         Dictionary<string, string> dicMarkSymbol = new Dictionary<string, string>();
         Dictionary<string, string> dicLineSymbol = new Dictionary<string, string>();
         Dictionary<string, string> dicFillSymbol = new Dictionary<string, string>();
-
-        public btnRepStyleLine()
-        {
-        }
 
         protected override void OnClick()
         {
@@ -55,6 +46,7 @@ namespace GalvaLin
                 pStatusBar.ProgressAnimation.Show();
                 pStatusBar.PlayProgressAnimation(true);
 
+                //禁止重画
                 // Drawing and events stay held while all layers are restyled. Both are released
                 // before refresh, so the map redraws once instead of once per layer.
                 pMap.DelayDrawing(true);
@@ -66,6 +58,7 @@ namespace GalvaLin
 
                 RenderAllLayersStyle(pMap);
 
+                //允许重画
                 pMap.DelayEvents(false);
                 pMap.DelayDrawing(false);
 
@@ -73,16 +66,11 @@ namespace GalvaLin
                 ArcMap.Document.UpdateContents();
                 ArcMap.Document.ActiveView.Refresh();
 
+                //恢复状态栏
                 pStatusBar.PlayProgressAnimation(false);
                 pStatusBar.ProgressAnimation.Hide();
                 pStatusBar.set_Message(0, "完成样式配置");
             }
-        }
-
-        protected override void OnUpdate()
-        {
-            IMap pMap = ArcMap.Document.FocusMap;
-            this.Enabled = (pMap.LayerCount > 0);
         }
 
         /// <summary>
@@ -116,6 +104,7 @@ namespace GalvaLin
         /// </summary>
         bool RenderPolylineLayerWithStyle(IGeoFeatureLayer pGFLyr, IStyleGallery pStyleGaller)
         {
+            //检查是否有图例字段
             int fStyle = pGFLyr.FeatureClass.FindField(m_fStyleName);
             if (fStyle == -1 )
                 return false;
@@ -124,6 +113,7 @@ namespace GalvaLin
             int fSize = (m_fSizeField.Length > 0) ? pGFLyr.FeatureClass.FindField(m_fSizeField) : -1;
             int fColor = (m_fColorField.Length > 0) ? pGFLyr.FeatureClass.FindField(m_fColorField) : -1;
 
+            //定义模板符号
             // Fallback symbol, a 1-point solid line, used when the gallery has no symbol of the
             // mapped name.
             IRgbColor pRgbColor = new RgbColorClass();
@@ -133,6 +123,7 @@ namespace GalvaLin
             pSLS.Width = 1.0;
             pSLS.Color = pRgbColor as IColor;
 
+            //按样式创建一个独立值渲染器
             IUniqueValueRenderer pUV_Rend = new UniqueValueRendererClass();
             int nFieldCount = 1;
             if (-1 != fSize) nFieldCount++;
@@ -168,6 +159,10 @@ namespace GalvaLin
             {
                 while ((pFeat = pFeatCursor.NextFeature()) != null)
                 {
+                    // Checked before each feature, so at most 1001 classes are made; later
+                    // features with a new key get no symbol because UseDefaultSymbol is false.
+                    if (1000 < pUV_Rend.ValueCount) break;        //分类个数超过最大软件限制
+
                     // 拼接关键参数作为字典主键
                     string sLineStyle = Convert.ToString(pFeat.get_Value(fStyle));
                     sValueKeyTMP = sLineStyle;
@@ -204,6 +199,7 @@ namespace GalvaLin
                         ISymbol pValSym = RepStyle.GetSymbol(pStyleGaller, "Line Symbols", sArcGISStyleName);
                         if (pValSym == null)
                         {
+                            //   克隆单一符号
                             IClone pClone = pSLS as IClone;
                             pValSym = (ISymbol)pClone.Clone();
                         }
@@ -225,6 +221,7 @@ namespace GalvaLin
                             int valColor = Convert.ToInt32(pFeat.get_Value(fColor));
                             (pValSym as ILineSymbol).Color = RepStyle.GetColor(valColor);
                         }
+                        //   存储值类
                         pUV_Rend.AddValue(sValueKeyTMP, "", pValSym);
                     }
                 }
@@ -235,6 +232,7 @@ namespace GalvaLin
                 // Any failure while reading ends the scan. The values added so far are still
                 // applied to the layer.
                 System.Windows.Forms.MessageBox.Show(ex.Message);
+                LogHelper.WriteLog(ex.Message, ex);
             }
             finally
             {
@@ -267,11 +265,13 @@ namespace GalvaLin
             ILayer pLyr = null;
             while ((pLyr = pEnumLyr.Next()) != null)
             {
+                //如果图层有效、可见
                 IGeoFeatureLayer pGFLyr = pLyr as IGeoFeatureLayer;
                 // An enumerated layer that is not an IGeoFeatureLayer yields null, and the Valid
                 // check would then throw.
                 if ((pGFLyr.Valid) && (pGFLyr.Visible) && (pGFLyr.FeatureClass.ShapeType == esriGeometryType.esriGeometryPolyline))
                 {
+                    //设置符号化样式
                     if (RenderPolylineLayerWithStyle(pGFLyr, pStyleGaller))
                         nCountR++;
                 }

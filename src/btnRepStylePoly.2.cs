@@ -19,12 +19,8 @@ namespace GalvaLin
     /// Toolbar button that restyles every valid, visible polygon layer with unique values keyed on
     /// the style field, plus the color field when it exists.
     /// </summary>
-    public class btnRepStylePoly : ESRI.ArcGIS.Desktop.AddIns.Button
+    public partial class btnRepStylePoly : ESRI.ArcGIS.Desktop.AddIns.Button
     {
-        string m_fStyleName = "";
-        string m_fColorField = "";
-        string m_sFieldDelimiter = "_";
-
         /// <summary>
         /// These three maps are handed to the dialog, and after it closes they are read as
         /// MapGIS-to-ArcGIS symbol name lookups.
@@ -32,10 +28,6 @@ namespace GalvaLin
         Dictionary<string, string> dicMarkSymbol = new Dictionary<string, string>();
         Dictionary<string, string> dicLineSymbol = new Dictionary<string, string>();
         Dictionary<string, string> dicFillSymbol = new Dictionary<string, string>();
-
-        public btnRepStylePoly()
-        {
-        }
 
         protected override void OnClick()
         {
@@ -54,6 +46,7 @@ namespace GalvaLin
                 pStatusBar.ProgressAnimation.Show();
                 pStatusBar.PlayProgressAnimation(true);
 
+                //禁止重画
                 // Drawing and events stay held while all layers are restyled, so the map redraws
                 // once at the end.
                 pMap.DelayDrawing(true);
@@ -64,6 +57,7 @@ namespace GalvaLin
 
                 RenderAllLayersStyle(pMap);
 
+                //允许重画
                 pMap.DelayEvents(false);
                 pMap.DelayDrawing(false);
 
@@ -71,16 +65,11 @@ namespace GalvaLin
                 ArcMap.Document.UpdateContents();
                 ArcMap.Document.ActiveView.Refresh();
 
+                //恢复状态栏
                 pStatusBar.PlayProgressAnimation(false);
                 pStatusBar.ProgressAnimation.Hide();
                 pStatusBar.set_Message(0, "完成样式配置");
             }
-        }
-
-        protected override void OnUpdate()
-        {
-            IMap pMap = ArcMap.Document.FocusMap;
-            this.Enabled = (pMap.LayerCount > 0);
         }
 
         /// <summary>
@@ -114,6 +103,7 @@ namespace GalvaLin
         /// </summary>
         bool RenderPolygonLayerWithStyle(IGeoFeatureLayer pGFLyr, IStyleGallery pStyleGaller)
         {
+            //检查是否有图例字段
             int fStyle = pGFLyr.FeatureClass.FindField(m_fStyleName);
             if (fStyle == -1)
                 return false;
@@ -121,6 +111,7 @@ namespace GalvaLin
             // as the style value alone.
             int fColor = (m_fColorField.Length > 0) ? pGFLyr.FeatureClass.FindField(m_fColorField) : -1;
 
+            //定义模板符号
             // Fallback solid fill, used when the gallery lacks the mapped symbol. Its outline has
             // width 0 and uses the fill color.
             IRgbColor pRgbColor = new RgbColorClass();
@@ -134,12 +125,14 @@ namespace GalvaLin
             pSLS.Color = pRgbColor as IColor;
             pSFS.Outline = pSLS as ILineSymbol;
 
+            //按样式创建一个独立值渲染器
             IUniqueValueRenderer pUV_Rend = new UniqueValueRendererClass();
             int nFieldCount = 1;
             if (-1 != fColor) nFieldCount++;
             // The renderer's field order must match the key format built below: style, then color.
             pUV_Rend.FieldCount = nFieldCount;
             pUV_Rend.FieldDelimiter = m_sFieldDelimiter;
+            //   不使用默认符号
             pUV_Rend.UseDefaultSymbol = false;
             nFieldCount = 0;
             pUV_Rend.set_Field(nFieldCount, m_fStyleName);
@@ -160,6 +153,11 @@ namespace GalvaLin
             {
                 while ((pFeat = pFeatCursor.NextFeature()) != null)
                 {
+                    // Tested before each feature, so the renderer holds at most 1001 classes;
+                    // later features with an unseen key are not drawn because UseDefaultSymbol is
+                    // false.
+                    if (1000 < pUV_Rend.ValueCount) break;        //分类个数超过最大软件限制
+
                     // 拼接关键参数作为字典主键
                     string sLineStyle = Convert.ToString(pFeat.get_Value(fStyle));
                     sValueKeyTMP = sLineStyle;
@@ -188,6 +186,7 @@ namespace GalvaLin
                         ISymbol pValSym = RepStyle.GetSymbol(pStyleGaller, "Fill Symbols", sArcGISStyleName);
                         if (pValSym == null)
                         {
+                            //   克隆单一符号
                             IClone pClone = pSFS as IClone;
                             pValSym = (ISymbol)pClone.Clone();
                         }
@@ -199,6 +198,7 @@ namespace GalvaLin
                             int valColor = Convert.ToInt32(pFeat.get_Value(fColor));
                             (pValSym as IFillSymbol).Color = RepStyle.GetColor(valColor);
                         }
+                        //   存储值类
                         pUV_Rend.AddValue(sValueKeyTMP, "", pValSym);
                     }
                 }
@@ -208,6 +208,7 @@ namespace GalvaLin
             {
                 // On failure the scan stops, and the values gathered so far are still applied.
                 System.Windows.Forms.MessageBox.Show(ex.Message);
+                LogHelper.WriteLog(ex.Message, ex);
             }
             finally
             {
@@ -237,11 +238,13 @@ namespace GalvaLin
             ILayer pLyr = null;
             while ((pLyr = pEnumLyr.Next()) != null)
             {
+                //如果图层有效、可见
                 IGeoFeatureLayer pGFLyr = pLyr as IGeoFeatureLayer;
                 // An enumerated layer that is not an IGeoFeatureLayer yields null, and the Valid
                 // check would then throw.
                 if ((pGFLyr.Valid) && (pGFLyr.Visible) && (pGFLyr.FeatureClass.ShapeType == esriGeometryType.esriGeometryPolygon))
                 {
+                    //设置符号化样式
                     if (RenderPolygonLayerWithStyle(pGFLyr, pStyleGaller))
                         nCountR++;
                 }

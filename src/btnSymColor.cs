@@ -17,6 +17,9 @@ using ESRI.ArcGIS.DataSourcesFile;
 
 namespace GalvaLin
 {
+    /// <summary>
+    /// Opens the color tool dialog modally. The button is always enabled.
+    /// </summary>
     public class btnSymColor : ESRI.ArcGIS.Desktop.AddIns.Button
     {
         public btnSymColor()

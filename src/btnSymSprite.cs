@@ -17,6 +17,9 @@ using ESRI.ArcGIS.DataSourcesFile;
 
 namespace GalvaLin
 {
+    /// <summary>
+    /// Opens the symbol sprite dialog modally. The button is always enabled.
+    /// </summary>
     public class btnSymSprite : ESRI.ArcGIS.Desktop.AddIns.Button
     {
         public btnSymSprite()

@@ -17,6 +17,9 @@ using ESRI.ArcGIS.DataSourcesFile;
 
 namespace GalvaLin
 {
+    /// <summary>
+    /// Opens the TrueType font symbol dialog modally. The button is always enabled.
+    /// </summary>
     public class btnSymTTF : ESRI.ArcGIS.Desktop.AddIns.Button
     {
         public btnSymTTF()

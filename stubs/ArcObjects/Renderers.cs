@@ -1,0 +1,296 @@
+/*
+ * Stand-in for the feature renderers of the ArcObjects Carto assembly and the renderer property
+ * pages of CartoUI: they keep what the add-in sets and describe themselves in ToString.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geodatabase;
+
+namespace ESRI.ArcGIS.Carto
+{
+    public enum esriSymbolRotationType
+    {
+        esriRotateSymbolGeographic,
+        esriRotateSymbolArithmetic
+    }
+
+    [Flags]
+    public enum esriSymbolRotation3DFlags
+    {
+        esriSymbolRotation3DNone = 0,
+        esriSymbolRotation3DUseExpression = 4
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IFeatureRenderer
+    {
+        ISymbol get_SymbolByFeature(IFeature feature);
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IRotationRenderer
+    {
+        string RotationField { get; set; }
+        esriSymbolRotationType RotationType { get; set; }
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IRotationRenderer2
+    {
+        esriSymbolRotationType SymbolRotation3DRotationTypeZ { get; set; }
+        void SetSymbolRotation3DFlags(esriSymbolRotation3DFlags flagX, esriSymbolRotation3DFlags flagY, esriSymbolRotation3DFlags flagZ);
+        void GetSymbolRotation3DFlags(out esriSymbolRotation3DFlags flagX, out esriSymbolRotation3DFlags flagY, out esriSymbolRotation3DFlags flagZ);
+        void SetSymbolRotation3DExpressions(string expressionX, string expressionY, string expressionZ);
+        void GetSymbolRotation3DExpressions(out string expressionX, out string expressionY, out string expressionZ);
+    }
+
+    /// <summary>The rotation settings both renderers keep.</summary>
+    internal class Rotation
+    {
+        internal string Field;
+        internal esriSymbolRotationType Type;
+        internal esriSymbolRotationType TypeZ;
+        internal esriSymbolRotation3DFlags[] Flags = new esriSymbolRotation3DFlags[3];
+        internal string[] Expressions = { "", "", "" };
+
+        public override string ToString()
+        {
+            string text = "";
+            if (!string.IsNullOrEmpty(Field))
+            {
+                text += ", rotated by " + Field + " (" + Type.ToString().Substring(12) + ")";
+            }
+            if (Flags[2] != esriSymbolRotation3DFlags.esriSymbolRotation3DNone)
+            {
+                text += ", rotated by " + Expressions[2] + " (" + TypeZ.ToString().Substring(12) + ")";
+            }
+            return text;
+        }
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISimpleRenderer
+    {
+        ISymbol Symbol { get; set; }
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleRendererClass))]
+    public interface SimpleRenderer : ISimpleRenderer
+    {
+    }
+
+    public class SimpleRendererClass : SimpleRenderer, ISimpleRenderer, IFeatureRenderer, IRotationRenderer, IRotationRenderer2
+    {
+        private readonly Rotation rotation = new Rotation();
+
+        public string RotationField { get => rotation.Field; set => rotation.Field = value; }
+        public esriSymbolRotationType RotationType { get => rotation.Type; set => rotation.Type = value; }
+        public esriSymbolRotationType SymbolRotation3DRotationTypeZ { get => rotation.TypeZ; set => rotation.TypeZ = value; }
+
+        public void SetSymbolRotation3DFlags(esriSymbolRotation3DFlags flagX, esriSymbolRotation3DFlags flagY, esriSymbolRotation3DFlags flagZ)
+        {
+            rotation.Flags = new[] { flagX, flagY, flagZ };
+        }
+
+        public void GetSymbolRotation3DFlags(out esriSymbolRotation3DFlags flagX, out esriSymbolRotation3DFlags flagY, out esriSymbolRotation3DFlags flagZ)
+        {
+            flagX = rotation.Flags[0];
+            flagY = rotation.Flags[1];
+            flagZ = rotation.Flags[2];
+        }
+
+        public void SetSymbolRotation3DExpressions(string expressionX, string expressionY, string expressionZ)
+        {
+            rotation.Expressions = new[] { expressionX, expressionY, expressionZ };
+        }
+
+        public void GetSymbolRotation3DExpressions(out string expressionX, out string expressionY, out string expressionZ)
+        {
+            expressionX = rotation.Expressions[0];
+            expressionY = rotation.Expressions[1];
+            expressionZ = rotation.Expressions[2];
+        }
+
+        public ISymbol Symbol { get; set; }
+
+        public ISymbol get_SymbolByFeature(IFeature feature)
+        {
+            return Symbol;
+        }
+
+        public override string ToString()
+        {
+            return "single symbol: " + (Symbol == null ? "none" : Symbol.ToString()) + rotation;
+        }
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IUniqueValueRenderer
+    {
+        int FieldCount { get; set; }
+        string get_Field(int index);
+        void set_Field(int index, string name);
+        string FieldDelimiter { get; set; }
+        ISymbol DefaultSymbol { get; set; }
+        bool UseDefaultSymbol { get; set; }
+        void AddValue(string value, string heading, ISymbol symbol);
+        int ValueCount { get; }
+        string get_Value(int index);
+        string get_Label(string value);
+        void set_Label(string value, string label);
+        ISymbol get_Symbol(string value);
+        void set_Symbol(string value, ISymbol symbol);
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(UniqueValueRendererClass))]
+    public interface UniqueValueRenderer : IUniqueValueRenderer
+    {
+    }
+
+    public class UniqueValueRendererClass : UniqueValueRenderer, IUniqueValueRenderer, IFeatureRenderer, IRotationRenderer, IRotationRenderer2
+    {
+        private readonly Rotation rotation = new Rotation();
+
+        public string RotationField { get => rotation.Field; set => rotation.Field = value; }
+        public esriSymbolRotationType RotationType { get => rotation.Type; set => rotation.Type = value; }
+        public esriSymbolRotationType SymbolRotation3DRotationTypeZ { get => rotation.TypeZ; set => rotation.TypeZ = value; }
+
+        public void SetSymbolRotation3DFlags(esriSymbolRotation3DFlags flagX, esriSymbolRotation3DFlags flagY, esriSymbolRotation3DFlags flagZ)
+        {
+            rotation.Flags = new[] { flagX, flagY, flagZ };
+        }
+
+        public void GetSymbolRotation3DFlags(out esriSymbolRotation3DFlags flagX, out esriSymbolRotation3DFlags flagY, out esriSymbolRotation3DFlags flagZ)
+        {
+            flagX = rotation.Flags[0];
+            flagY = rotation.Flags[1];
+            flagZ = rotation.Flags[2];
+        }
+
+        public void SetSymbolRotation3DExpressions(string expressionX, string expressionY, string expressionZ)
+        {
+            rotation.Expressions = new[] { expressionX, expressionY, expressionZ };
+        }
+
+        public void GetSymbolRotation3DExpressions(out string expressionX, out string expressionY, out string expressionZ)
+        {
+            expressionX = rotation.Expressions[0];
+            expressionY = rotation.Expressions[1];
+            expressionZ = rotation.Expressions[2];
+        }
+
+        private string[] fields = new string[0];
+        private readonly List<string> values = new List<string>();
+        private readonly Dictionary<string, string> labels = new Dictionary<string, string>();
+        private readonly Dictionary<string, ISymbol> symbols = new Dictionary<string, ISymbol>();
+
+        public string FieldDelimiter { get; set; } = ",";
+        public ISymbol DefaultSymbol { get; set; }
+        public bool UseDefaultSymbol { get; set; }
+        public int ValueCount { get { return values.Count; } }
+
+        public int FieldCount
+        {
+            get { return fields.Length; }
+            set { Array.Resize(ref fields, value); }
+        }
+
+        public string get_Field(int index)
+        {
+            return fields[index];
+        }
+
+        public void set_Field(int index, string name)
+        {
+            fields[index] = name;
+        }
+
+        public void AddValue(string value, string heading, ISymbol symbol)
+        {
+            values.Add(value);
+            labels[value] = value;
+            symbols[value] = symbol;
+        }
+
+        public string get_Value(int index)
+        {
+            return values[index];
+        }
+
+        public string get_Label(string value)
+        {
+            return labels[value];
+        }
+
+        public void set_Label(string value, string label)
+        {
+            labels[value] = label;
+        }
+
+        public ISymbol get_Symbol(string value)
+        {
+            return symbols[value];
+        }
+
+        public void set_Symbol(string value, ISymbol symbol)
+        {
+            symbols[value] = symbol;
+        }
+
+        public ISymbol get_SymbolByFeature(IFeature feature)
+        {
+            string key = string.Join(FieldDelimiter, fields.Select(f => Convert.ToString(feature.get_Value(feature.Class.FindField(f)))));
+            ISymbol symbol;
+            return symbols.TryGetValue(key, out symbol) ? symbol : UseDefaultSymbol ? DefaultSymbol : null;
+        }
+
+        public override string ToString()
+        {
+            return "unique values on " + string.Join(FieldDelimiter, fields) + ", " + values.Count + " values"
+                + (UseDefaultSymbol && DefaultSymbol != null ? ", default " + DefaultSymbol : "") + rotation;
+        }
+    }
+}
+
+namespace ESRI.ArcGIS.CartoUI
+{
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IRendererPropertyPage
+    {
+        UID ClassID { get; }
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(UniqueValuePropertyPageClass))]
+    public interface UniqueValuePropertyPage : IRendererPropertyPage
+    {
+    }
+
+    public class UniqueValuePropertyPageClass : UniqueValuePropertyPage, IRendererPropertyPage
+    {
+        public UID ClassID { get { return new UIDClass { Value = "{@}" }; } }
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(CombiUniqueValuePropertyPageClass))]
+    public interface CombiUniqueValuePropertyPage : IRendererPropertyPage
+    {
+    }
+
+    public class CombiUniqueValuePropertyPageClass : CombiUniqueValuePropertyPage, IRendererPropertyPage
+    {
+        public UID ClassID { get { return new UIDClass { Value = "{@}" }; } }
+    }
+
+    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SingleSymbolPropertyPageClass))]
+    public interface SingleSymbolPropertyPage : IRendererPropertyPage
+    {
+    }
+
+    public class SingleSymbolPropertyPageClass : SingleSymbolPropertyPage, IRendererPropertyPage
+    {
+        public UID ClassID { get { return new UIDClass { Value = "{@}" }; } }
+    }
+}
