@@ -12,6 +12,7 @@ using System.Xml.Linq;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Maplex;
 using AddInButton = ESRI.ArcGIS.Desktop.AddIns.Button;
 
 namespace ArcMapHost
@@ -32,6 +33,7 @@ namespace ArcMapHost
             Text = "ArcMap (stand-in) - " + Path.GetFileName(Path.GetFullPath(mapFolder).TrimEnd('/'));
             Width = 900;
             Height = 700;
+            toolStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
             tree.Dock = DockStyle.Fill;
             tree.CheckBoxes = true;
             tree.BeforeCheck += (s, e) => e.Cancel = !building && !(e.Node.Tag is ILayer);
@@ -63,6 +65,12 @@ namespace ArcMapHost
         {
             XDocument config = XDocument.Load(Path.Combine(addinFolder, "Config.esriaddinx"));
             XElement addIn = config.Descendants().First(e => e.Name.LocalName == "AddIn");
+            // The add-in's own dependencies (log4net, System.Resources.Extensions, ...) load from its folder.
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                string path = Path.Combine(addinFolder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(path) ? Assembly.LoadFrom(path) : null;
+            };
             Assembly library = Assembly.LoadFrom(Path.Combine(addinFolder, (string)addIn.Attribute("library")));
             var commands = addIn.Descendants().Where(e => e.Name.LocalName == "Button" && e.Attribute("id") != null)
                 .ToDictionary(e => (string)e.Attribute("id"));
@@ -209,38 +217,16 @@ namespace ArcMapHost
             return node;
         }
 
+        // The renderer's description gives its kind, fields, default symbol and rotation.
         static TreeNode RendererNode(IFeatureRenderer renderer)
         {
             TreeNode node = new TreeNode("Renderer: " + renderer);
             IUniqueValueRenderer uniqueValues = renderer as IUniqueValueRenderer;
-            ISimpleRenderer simple = renderer as ISimpleRenderer;
-            if (uniqueValues != null)
+            for (int i = 0; uniqueValues != null && i < uniqueValues.ValueCount; i++)
             {
-                string[] fields = new string[uniqueValues.FieldCount];
-                for (int i = 0; i < fields.Length; i++)
-                {
-                    fields[i] = uniqueValues.get_Field(i);
-                }
-                node.Nodes.Add("Fields: " + string.Join(", ", fields) + " (delimiter \"" + uniqueValues.FieldDelimiter + "\")");
-                if (uniqueValues.UseDefaultSymbol)
-                {
-                    node.Nodes.Add("Default symbol: " + uniqueValues.DefaultSymbol);
-                }
-                for (int i = 0; i < uniqueValues.ValueCount; i++)
-                {
-                    string value = uniqueValues.get_Value(i);
-                    node.Nodes.Add("Value \"" + value + "\", label \"" + uniqueValues.get_Label(value) + "\": "
-                        + uniqueValues.get_Symbol(value));
-                }
-            }
-            else if (simple != null)
-            {
-                node.Nodes.Add("Symbol: " + simple.Symbol);
-            }
-            IRotationRenderer rotation = renderer as IRotationRenderer;
-            if (rotation != null && !string.IsNullOrEmpty(rotation.RotationField))
-            {
-                node.Nodes.Add("Rotation field: " + rotation.RotationField + ", " + rotation.RotationType);
+                string value = uniqueValues.get_Value(i);
+                node.Nodes.Add("Value \"" + value + "\", label \"" + uniqueValues.get_Label(value) + "\": "
+                    + uniqueValues.get_Symbol(value));
             }
             return node;
         }
@@ -250,30 +236,18 @@ namespace ArcMapHost
             TreeNode node = new TreeNode("Label classes: " + classes.Count);
             for (int i = 0; i < classes.Count; i++)
             {
-                IAnnotateLayerProperties properties;
-                IElementCollection placed;
-                IElementCollection unplaced;
-                classes.QueryItem(i, out properties, out placed, out unplaced);
+                IAnnotateLayerProperties properties = classes.get_Properties(i);
                 TreeNode item = node.Nodes.Add("Class \"" + properties.Class + "\", where \"" + properties.WhereClause + "\"");
-                ILabelEngineLayerProperties basic = properties as ILabelEngineLayerProperties;
-                ILabelEngineLayerProperties2 engine = properties as ILabelEngineLayerProperties2;
-                object placement = null;
-                if (engine != null)
+                ILabelEngineLayerProperties engine = properties as ILabelEngineLayerProperties;
+                if (engine == null)
                 {
-                    item.Nodes.Add("Expression: " + engine.Expression);
-                    item.Nodes.Add("Symbol: " + engine.Symbol);
-                    placement = engine.OverposterLayerProperties;
+                    continue;
                 }
-                else if (basic != null)
-                {
-                    item.Nodes.Add("Expression: " + basic.Expression);
-                    item.Nodes.Add("Symbol: " + basic.Symbol);
-                }
-                if (placement == null && basic != null)
-                {
-                    placement = basic.BasicOverposterLayerProperties;
-                }
-                IBasicOverposterLayerProperties4 basicPlacement = placement as IBasicOverposterLayerProperties4;
+                item.Nodes.Add("Expression: " + engine.Expression);
+                item.Nodes.Add("Symbol: " + engine.Symbol);
+                object placement = engine is ILabelEngineLayerProperties2
+                    ? (object)((ILabelEngineLayerProperties2)engine).OverposterLayerProperties : engine.BasicOverposterLayerProperties;
+                IBasicOverposterLayerProperties basicPlacement = placement as IBasicOverposterLayerProperties;
                 IMaplexOverposterLayerProperties maplexPlacement = placement as IMaplexOverposterLayerProperties;
                 if (basicPlacement != null)
                 {

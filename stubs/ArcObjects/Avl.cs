@@ -25,13 +25,13 @@ namespace System.Runtime.CompilerServices
 
 namespace ESRI.ArcGIS.Carto
 {
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("5E57B9CF-777B-4124-9890-ADB83D8EF85F"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAVObject
     {
         string Type { get; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("3677F67E-BDF7-476E-BBD5-0CD2F2DE3C5A"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAVObjectConverter
     {
         void ReadObjects(string path);
@@ -40,12 +40,12 @@ namespace ESRI.ArcGIS.Carto
         IFeatureRenderer ConvertLegend(IAVObject legend);
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(AVObjectConverterClass))]
+    [ComImport, Guid("FC02A9F2-FA36-4D8A-966A-4121E3FB3909"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(AVObjectConverterClass))]
     public interface AVObjectConverter : IAVObjectConverter
     {
     }
 
-    [ComImport, Guid("@"), ClassInterface(ClassInterfaceType.None)]
+    [ComImport, Guid("3554952D-DBCB-4982-8A27-B2FA8B11512F"), ClassInterface(ClassInterfaceType.None)]
     public class AVObjectConverterClass : AVObjectConverter, IAVObjectConverter
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]

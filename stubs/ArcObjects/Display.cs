@@ -9,7 +9,7 @@ using ESRI.ArcGIS.esriSystem;
 
 namespace ESRI.ArcGIS.Display
 {
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("F6AD66AC-0F24-43F1-A5CB-A40443347360"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IColor
     {
         int RGB { get; set; }
@@ -17,7 +17,7 @@ namespace ESRI.ArcGIS.Display
         bool NullColor { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("16A05259-A9DA-4350-8588-EA73CD95B827"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IRgbColor : IColor
     {
         int Red { get; set; }
@@ -25,7 +25,7 @@ namespace ESRI.ArcGIS.Display
         int Blue { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(RgbColorClass))]
+    [ComImport, Guid("BA3E2C49-F04B-4E88-AEB5-E10460F823D9"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(RgbColorClass))]
     public interface RgbColor : IRgbColor
     {
     }
@@ -55,7 +55,7 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("16C1CBF7-A7EB-4D61-B1C1-9DCF1C7A133D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICmykColor : IColor
     {
         int Cyan { get; set; }
@@ -65,7 +65,7 @@ namespace ESRI.ArcGIS.Display
         int CMYK { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(CmykColorClass))]
+    [ComImport, Guid("D714AFD4-9751-40BF-8EAF-372F32EF6630"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(CmykColorClass))]
     public interface CmykColor : ICmykColor
     {
     }
@@ -116,12 +116,12 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("418615E6-34F5-49E1-B9E7-F5CCB70C71AC"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISymbol
     {
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("98B2012C-EA20-430F-86F2-3B7364A8BD57"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMarkerSymbol
     {
         double Size { get; set; }
@@ -131,14 +131,14 @@ namespace ESRI.ArcGIS.Display
         double YOffset { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("168B48FB-3BD9-4EDB-B9FE-4048D48B6230"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ILineSymbol
     {
         double Width { get; set; }
         IColor Color { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("81DC16E3-50E0-407C-9149-662BA8990AD4"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IFillSymbol
     {
         IColor Color { get; set; }
@@ -162,25 +162,25 @@ namespace ESRI.ArcGIS.Display
         esriSFSSolid
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("24D3B246-89AB-407F-A2CB-60C3CD4F9DDC"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimpleMarkerSymbol : IMarkerSymbol
     {
         esriSimpleMarkerStyle Style { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("FFEB639D-6BCF-41B9-874A-8B6A4B64EA9F"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimpleLineSymbol : ILineSymbol
     {
         esriSimpleLineStyle Style { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("FF90161B-6F4D-47BB-AB56-17DFF07B5D5C"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimpleFillSymbol : IFillSymbol
     {
         esriSimpleFillStyle Style { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("149CE6A3-99C3-4118-95B9-6ED73A831CC7"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICharacterMarkerSymbol : IMarkerSymbol
     {
         int CharacterIndex { get; set; }
@@ -221,7 +221,7 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleMarkerSymbolClass))]
+    [ComImport, Guid("83DF6F79-94D7-4013-BC9F-E2E5429F8EF5"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleMarkerSymbolClass))]
     public interface SimpleMarkerSymbol : ISimpleMarkerSymbol
     {
     }
@@ -248,7 +248,7 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleLineSymbolClass))]
+    [ComImport, Guid("A48CFAE3-3E1F-4B49-A0B7-0953304881E1"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleLineSymbolClass))]
     public interface SimpleLineSymbol : ISimpleLineSymbol
     {
     }
@@ -272,7 +272,7 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleFillSymbolClass))]
+    [ComImport, Guid("D622EB20-36EF-47A6-9BC3-6D7615E07FFA"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleFillSymbolClass))]
     public interface SimpleFillSymbol : ISimpleFillSymbol
     {
     }
@@ -298,7 +298,7 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(CharacterMarkerSymbolClass))]
+    [ComImport, Guid("79147F96-3432-49BB-BEEF-E2C8A8F3BF2E"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(CharacterMarkerSymbolClass))]
     public interface CharacterMarkerSymbol : ICharacterMarkerSymbol
     {
     }
@@ -337,7 +337,7 @@ namespace ESRI.ArcGIS.Display
         esriTVABottom
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("056F6D9D-23A8-4DBA-A148-7D6D38C171BC"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ITextSymbol
     {
         double Size { get; set; }
@@ -348,20 +348,20 @@ namespace ESRI.ArcGIS.Display
         esriTextVerticalAlignment VerticalAlignment { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("3FC9AFAE-28E0-4316-A765-5F313A6357F3"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimpleTextSymbol : ITextSymbol
     {
         double XOffset { get; set; }
         double YOffset { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("5503C245-BFDD-4B49-BE51-A08BED2C446E"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICharacterOrientation
     {
         bool CJKCharactersRotation { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(TextSymbolClass))]
+    [ComImport, Guid("464029BE-F4E5-4DDE-AE16-33AB313FA3DC"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(TextSymbolClass))]
     public interface TextSymbol : ITextSymbol
     {
     }

@@ -10,7 +10,7 @@ using ESRI.ArcGIS.Display;
 
 namespace ESRI.ArcGIS.DisplayUI
 {
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("80A45CD6-0A12-46CD-AF47-9C09DCE5B742"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISymbolSelector
     {
         void AddSymbol(ISymbol symbol);
@@ -18,7 +18,7 @@ namespace ESRI.ArcGIS.DisplayUI
         ISymbol GetSymbolAt(int index);
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SymbolSelectorClass))]
+    [ComImport, Guid("0B6A296A-29B5-430C-B204-2817FB6B97C4"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SymbolSelectorClass))]
     public interface SymbolSelector : ISymbolSelector
     {
     }

@@ -10,7 +10,7 @@ using ESRI.ArcGIS.esriSystem;
 
 namespace ESRI.ArcGIS.Display
 {
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("699B894A-5434-4F9F-A162-FD9EECF5BBEF"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IStyleGalleryItem
     {
         string Name { get; set; }
@@ -18,7 +18,7 @@ namespace ESRI.ArcGIS.Display
         object Item { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(ServerStyleGalleryItemClass))]
+    [ComImport, Guid("AA522390-88E1-4FC3-86CC-53D3A975B147"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(ServerStyleGalleryItemClass))]
     public interface ServerStyleGalleryItem : IStyleGalleryItem
     {
     }
@@ -30,21 +30,21 @@ namespace ESRI.ArcGIS.Display
         public object Item { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("56075650-6448-41C1-83DE-2B974E470BE3"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IEnumStyleGalleryItem
     {
         void Reset();
         IStyleGalleryItem Next();
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("87A50068-5F37-435F-AF9E-6B51C441D2AA"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IStyleGalleryClass
     {
         string Name { get; }
         void Preview(object galleryItem, int hDC, ref tagRECT rectangle);
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("DF32BF81-CA46-45B3-8D1A-4FC75F1DEC9E"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IStyleGallery
     {
         int ClassCount { get; }
@@ -53,7 +53,7 @@ namespace ESRI.ArcGIS.Display
         void AddItem(IStyleGalleryItem item);
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MarkerSymbolStyleGalleryClassClass))]
+    [ComImport, Guid("548DE2CB-EFB0-473C-9175-12BBE2883411"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MarkerSymbolStyleGalleryClassClass))]
     public interface MarkerSymbolStyleGalleryClass : IStyleGalleryClass
     {
     }
@@ -67,7 +67,7 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(LineSymbolStyleGalleryClassClass))]
+    [ComImport, Guid("B3EC5473-6547-4BE0-8E01-F3879658E9DA"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(LineSymbolStyleGalleryClassClass))]
     public interface LineSymbolStyleGalleryClass : IStyleGalleryClass
     {
     }
@@ -81,7 +81,7 @@ namespace ESRI.ArcGIS.Display
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(FillSymbolStyleGalleryClassClass))]
+    [ComImport, Guid("AFF8E462-B890-4999-8388-2E507494387D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(FillSymbolStyleGalleryClassClass))]
     public interface FillSymbolStyleGalleryClass : IStyleGalleryClass
     {
     }
@@ -98,7 +98,7 @@ namespace ESRI.ArcGIS.Display
 
 namespace ESRI.ArcGIS.Framework
 {
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(StyleGalleryClass))]
+    [ComImport, Guid("BEF7C188-610B-48CE-A0D7-6920F948D57F"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(StyleGalleryClass))]
     public interface StyleGallery : IStyleGallery
     {
     }
@@ -177,12 +177,12 @@ namespace ESRI.ArcGIS.Framework
             }
         }
 
-        [ComImport, Guid("@")]
+        [ComImport, Guid("AD35449C-8526-4874-A551-D80E9D2E5959")]
         private class EnumStyleGalleryItemWrapper
         {
         }
 
-        [ComImport, Guid("@")]
+        [ComImport, Guid("8D30DC5A-41B7-4A68-8BD4-4B97F8A84258")]
         private class GalleryClassWrapper
         {
         }

@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
-using ESRI.ArcGIS.Maplex;
 
 namespace ESRI.ArcGIS.Carto
 {
@@ -41,13 +40,13 @@ namespace ESRI.ArcGIS.Carto
         esriAllFeatures
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("F8873E83-4028-4805-94C1-3C571480CCB7"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAnnotateMap
     {
         string Name { get; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(AnnotateMapClass))]
+    [ComImport, Guid("DBC02067-36A7-4D6A-AD15-F73A5FB3640A"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(AnnotateMapClass))]
     public interface AnnotateMap : IAnnotateMap
     {
     }
@@ -57,14 +56,14 @@ namespace ESRI.ArcGIS.Carto
         public string Name { get { return "Standard Label Engine"; } }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("1F9DF9EB-0BC3-477A-8B72-1E8EB6FFD9EA"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAnnotateLayerProperties
     {
         string WhereClause { get; set; }
         string Class { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("960E1777-E130-4986-98B4-06A4820D2B6B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAnnotateLayerPropertiesCollection
     {
         void Clear();
@@ -73,7 +72,7 @@ namespace ESRI.ArcGIS.Carto
         IAnnotateLayerProperties get_Properties(int index);
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(AnnotateLayerPropertiesCollectionClass))]
+    [ComImport, Guid("19C91FF8-E437-411A-AE05-BA4BA7F3E98C"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(AnnotateLayerPropertiesCollectionClass))]
     public interface AnnotateLayerPropertiesCollection : IAnnotateLayerPropertiesCollection
     {
     }
@@ -100,18 +99,18 @@ namespace ESRI.ArcGIS.Carto
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("E8BF446E-9EBE-443F-A8FC-6B1B8AB5977A"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IOverposterLayerProperties
     {
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("08442599-7E47-4050-A4D3-EDE31A638CDF"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IOverposterLayerProperties2 : IOverposterLayerProperties
     {
         bool TagUnplaced { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("BBA14F4B-9E34-493B-BC26-9904EDB91320"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IPointPlacementPriorities
     {
         int AboveLeft { get; set; }
@@ -124,7 +123,7 @@ namespace ESRI.ArcGIS.Carto
         int BelowRight { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(PointPlacementPrioritiesClass))]
+    [ComImport, Guid("B4C1B31F-36A3-44D6-BFBF-4F32D66956D2"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(PointPlacementPrioritiesClass))]
     public interface PointPlacementPriorities : IPointPlacementPriorities
     {
     }
@@ -141,7 +140,7 @@ namespace ESRI.ArcGIS.Carto
         public int BelowRight { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("23D01163-C40C-4A28-9C00-01AD78D866EB"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IBasicOverposterLayerProperties
     {
         esriBasicNumLabelsOption NumLabelsOption { get; set; }
@@ -154,12 +153,12 @@ namespace ESRI.ArcGIS.Carto
         bool PerpendicularToAngle { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("563E421F-10C6-4416-BCFB-2C6FF5FC442F"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IBasicOverposterLayerProperties4 : IBasicOverposterLayerProperties
     {
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(BasicOverposterLayerPropertiesClass))]
+    [ComImport, Guid("1B7A588C-708B-4FDE-96F8-0951223FA547"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(BasicOverposterLayerPropertiesClass))]
     public interface BasicOverposterLayerProperties : IBasicOverposterLayerProperties
     {
     }
@@ -177,7 +176,7 @@ namespace ESRI.ArcGIS.Carto
         public bool TagUnplaced { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("FD407BB6-5FB7-48BE-88D0-9EFF4FDB35FD"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ILabelEngineLayerProperties
     {
         string Expression { get; set; }
@@ -187,13 +186,13 @@ namespace ESRI.ArcGIS.Carto
         IBasicOverposterLayerProperties BasicOverposterLayerProperties { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("DBF6D299-3B4C-4756-85EB-5ECF4C253DF4"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ILabelEngineLayerProperties2 : ILabelEngineLayerProperties
     {
         IOverposterLayerProperties OverposterLayerProperties { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(LabelEngineLayerPropertiesClass))]
+    [ComImport, Guid("C93DC738-6316-4D1C-80E7-8B14D15822A6"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(LabelEngineLayerPropertiesClass))]
     public interface LabelEngineLayerProperties : ILabelEngineLayerProperties
     {
     }
@@ -216,7 +215,7 @@ namespace ESRI.ArcGIS.Carto
         public string Class { get; set; } = "Default";
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("F1F5920E-90F7-466C-891D-E348162EB290"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IConvertLabelsToAnnotation
     {
         void Initialize(IMap map, esriAnnotationStorageType storageType, esriLabelWhichFeatures whichFeatures, bool generateUnplaced, ITrackCancel trackCancel, object editorHost);
@@ -227,7 +226,7 @@ namespace ESRI.ArcGIS.Carto
         string ErrorInfo { get; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(ConvertLabelsToAnnotationClass))]
+    [ComImport, Guid("85850504-B611-44A5-8E90-55BA748300E8"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(ConvertLabelsToAnnotationClass))]
     public interface ConvertLabelsToAnnotation : IConvertLabelsToAnnotation
     {
     }
@@ -279,12 +278,12 @@ namespace ESRI.ArcGIS.Maplex
         esriMaplexAlignToLabelClassAngle
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("D9D40E4B-1A38-4353-A998-D0738CE845DF"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMaplexAnnotateMap
     {
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexAnnotateMapClass))]
+    [ComImport, Guid("F1FA5731-56F4-45DF-A361-4CF9F53564F4"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexAnnotateMapClass))]
     public interface MaplexAnnotateMap : IMaplexAnnotateMap
     {
     }
@@ -294,7 +293,7 @@ namespace ESRI.ArcGIS.Maplex
         public string Name { get { return "Maplex Label Engine"; } }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("F23D16B0-5F07-4B9A-AB32-599F52187F7B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMaplexRotationProperties
     {
         bool Enable { get; set; }
@@ -303,13 +302,13 @@ namespace ESRI.ArcGIS.Maplex
         bool AlignLabelToAngle { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("E1328E48-0685-4348-869D-BB9F7573C0DA"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMaplexRotationProperties2
     {
         esriMaplexRotationAlignmentType AlignmentType { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexRotationPropertiesClass))]
+    [ComImport, Guid("DAFC0B71-9E56-48DF-A551-E98CA7616445"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexRotationPropertiesClass))]
     public interface MaplexRotationProperties : IMaplexRotationProperties
     {
     }
@@ -323,7 +322,7 @@ namespace ESRI.ArcGIS.Maplex
         public esriMaplexRotationAlignmentType AlignmentType { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("A799846F-8CA7-45BD-B42A-A633160E295C"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMaplexOverposterLayerProperties
     {
         esriMaplexPointPlacementMethod PointPlacementMethod { get; set; }
@@ -336,7 +335,7 @@ namespace ESRI.ArcGIS.Maplex
         bool CanStackLabel { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("880FDAFB-A49F-47EA-BB90-C05DC0327B3B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMaplexOverposterLayerProperties2
     {
         bool IsOffsetFromFeatureGeometry { get; set; }
@@ -345,14 +344,14 @@ namespace ESRI.ArcGIS.Maplex
         double SecondaryOffsetMaximum { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("A7030C46-4884-45FA-8A49-08A96E1A3185"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMaplexOverposterLayerProperties4
     {
         bool RemoveExtraWhiteSpace { get; set; }
         bool RemoveExtraLineBreaks { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexOverposterLayerPropertiesClass))]
+    [ComImport, Guid("BBAD95BA-3C0F-4311-8D18-E7B040CD5C3F"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexOverposterLayerPropertiesClass))]
     public interface MaplexOverposterLayerProperties : IMaplexOverposterLayerProperties
     {
     }
@@ -377,7 +376,7 @@ namespace ESRI.ArcGIS.Maplex
         public bool TagUnplaced { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexLabelEngineLayerPropertiesClass))]
+    [ComImport, Guid("2299CCA9-94F2-4FD0-B353-FFBEF90C6739"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(MaplexLabelEngineLayerPropertiesClass))]
     public interface MaplexLabelEngineLayerProperties : Carto.ILabelEngineLayerProperties2
     {
     }

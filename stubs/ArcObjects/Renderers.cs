@@ -25,20 +25,20 @@ namespace ESRI.ArcGIS.Carto
         esriSymbolRotation3DUseExpression = 4
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("22CDCDAF-3FB1-40F5-B029-6DCC546D035E"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IFeatureRenderer
     {
         ISymbol get_SymbolByFeature(IFeature feature);
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("9A395A85-2F78-4186-934A-453999734315"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IRotationRenderer
     {
         string RotationField { get; set; }
         esriSymbolRotationType RotationType { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("188F13A5-F6A8-4FBB-B14A-A310EF4387EA"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IRotationRenderer2
     {
         esriSymbolRotationType SymbolRotation3DRotationTypeZ { get; set; }
@@ -62,23 +62,23 @@ namespace ESRI.ArcGIS.Carto
             string text = "";
             if (!string.IsNullOrEmpty(Field))
             {
-                text += ", rotated by " + Field + " (" + Type.ToString().Substring(12) + ")";
+                text += ", rotated by " + Field + " (" + Type.ToString().Substring(16) + ")";
             }
             if (Flags[2] != esriSymbolRotation3DFlags.esriSymbolRotation3DNone)
             {
-                text += ", rotated by " + Expressions[2] + " (" + TypeZ.ToString().Substring(12) + ")";
+                text += ", rotated by " + Expressions[2] + " (" + TypeZ.ToString().Substring(16) + ")";
             }
             return text;
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("79FF4FF4-64BB-4C66-AFE7-F06769BA2C7D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimpleRenderer
     {
         ISymbol Symbol { get; set; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleRendererClass))]
+    [ComImport, Guid("B7204828-CE0B-4C2C-8ECB-8877FA566CE9"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SimpleRendererClass))]
     public interface SimpleRenderer : ISimpleRenderer
     {
     }
@@ -128,7 +128,7 @@ namespace ESRI.ArcGIS.Carto
         }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("271794CD-DA68-409D-A23A-4C414A5D10BB"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IUniqueValueRenderer
     {
         int FieldCount { get; set; }
@@ -146,7 +146,7 @@ namespace ESRI.ArcGIS.Carto
         void set_Symbol(string value, ISymbol symbol);
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(UniqueValueRendererClass))]
+    [ComImport, Guid("3632545C-F12F-4457-9A02-E68C98B41F57"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(UniqueValueRendererClass))]
     public interface UniqueValueRenderer : IUniqueValueRenderer
     {
     }
@@ -258,39 +258,39 @@ namespace ESRI.ArcGIS.Carto
 
 namespace ESRI.ArcGIS.CartoUI
 {
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("EA11F3E1-ED5B-4D59-A195-2A1E847B5AB0"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IRendererPropertyPage
     {
         UID ClassID { get; }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(UniqueValuePropertyPageClass))]
+    [ComImport, Guid("A067DCA7-32AA-429F-84F5-96AE76891D2C"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(UniqueValuePropertyPageClass))]
     public interface UniqueValuePropertyPage : IRendererPropertyPage
     {
     }
 
     public class UniqueValuePropertyPageClass : UniqueValuePropertyPage, IRendererPropertyPage
     {
-        public UID ClassID { get { return new UIDClass { Value = "{@}" }; } }
+        public UID ClassID { get { return new UIDClass { Value = "{67EF4051-A333-440B-A57A-8EF56AA1D991}" }; } }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(CombiUniqueValuePropertyPageClass))]
+    [ComImport, Guid("B481BAB5-AD16-4F17-9985-EF38668C35B6"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(CombiUniqueValuePropertyPageClass))]
     public interface CombiUniqueValuePropertyPage : IRendererPropertyPage
     {
     }
 
     public class CombiUniqueValuePropertyPageClass : CombiUniqueValuePropertyPage, IRendererPropertyPage
     {
-        public UID ClassID { get { return new UIDClass { Value = "{@}" }; } }
+        public UID ClassID { get { return new UIDClass { Value = "{182142FE-E012-4BAF-BD1D-08800BDEA2D0}" }; } }
     }
 
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SingleSymbolPropertyPageClass))]
+    [ComImport, Guid("BF3FB059-AB75-477B-AAD5-094F8173C0FE"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SingleSymbolPropertyPageClass))]
     public interface SingleSymbolPropertyPage : IRendererPropertyPage
     {
     }
 
     public class SingleSymbolPropertyPageClass : SingleSymbolPropertyPage, IRendererPropertyPage
     {
-        public UID ClassID { get { return new UIDClass { Value = "{@}" }; } }
+        public UID ClassID { get { return new UIDClass { Value = "{A236E54C-CEFA-42BE-A65A-D3368DCA64E3}" }; } }
     }
 }

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace stdole
 {
-    [ComImport, Guid("@"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("7A97C7FA-27CA-40DB-A83F-2FD51E933616"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IFontDisp
     {
         string Name { get; set; }

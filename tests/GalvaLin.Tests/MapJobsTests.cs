@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Geometry;
+using Xunit;
+
+namespace GalvaLin.Tests
+{
+    public class MapJobsTests
+    {
+        [Fact]
+        public void ClearEmptyRemovesEmptyLayersInsideGroupsAndKeepsTheOthers()
+        {
+            IMap map = Host.NewMap();
+            GroupLayerClass group = new GroupLayerClass() { Name = "group" };
+            group.Add(Host.Layer("emptyInGroup", esriGeometryType.esriGeometryPoint, "A"));
+            group.Add(Host.Layer("full", esriGeometryType.esriGeometryPoint, "A", new object[] { "x" }));
+            map.AddLayer(group);
+            map.AddLayer(Host.Layer("empty", esriGeometryType.esriGeometryPolygon, "A"));
+
+            Ui ui = Ui.Click(new btnM2SClearEmpty());
+
+            Assert.Equal(new[] { "共清理[2]个空图层！" }, ui.Messages);
+            Assert.Equal(new[] { "group", "full" }, Names(map));
+        }
+
+        [Fact]
+        public void AboutOpensTheAboutDialog()
+        {
+            Host.NewMap();
+            Ui ui = Ui.Click(new btnM2SAbout());
+            Assert.IsType<DlgAbout>(ui.Dialogs.Single());
+        }
+
+        [Theory]
+        [InlineData(typeof(btnM2SWeb), "annrep.html")]
+        [InlineData(typeof(btnM2SHelp), "help.html")]
+        [InlineData(typeof(btnM2SLog), "video.html")]
+        public void WebButtonsHandTheirPageToTheDesktopOpener(Type button, string page)
+        {
+            Host.NewMap();
+            string folder = Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string opened = Path.Combine(folder, "opened");
+            string opener = Path.Combine(folder, "xdg-open");
+            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > '" + opened + ".part' && mv '" + opened + ".part' '" + opened + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                Ui.Click((ESRI.ArcGIS.Desktop.AddIns.Button)Activator.CreateInstance(button));
+                for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal("http://www.tool-vendor.example/" + page, File.ReadAllText(opened));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        static string[] Names(IMap map)
+        {
+            IEnumLayer layers = map.get_Layers(null, true);
+            layers.Reset();
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+            ILayer layer;
+            while ((layer = layers.Next()) != null)
+            {
+                names.Add(layer.Name);
+            }
+            return names.ToArray();
+        }
+    }
+}
