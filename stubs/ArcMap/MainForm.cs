@@ -31,7 +31,7 @@ namespace ArcMapHost
         {
             map = ((IMxDocument)app.Document).FocusMap;
             Text = "ArcMap (stand-in) - " + Path.GetFileName(Path.GetFullPath(mapFolder).TrimEnd('/'));
-            Width = 900;
+            Width = 1100;
             Height = 700;
             toolStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
             tree.Dock = DockStyle.Fill;
@@ -184,6 +184,7 @@ namespace ArcMapHost
                 tree.Nodes.Add(LayerNode(layer));
             }
             tree.ExpandAll();
+            tree.Nodes[0].EnsureVisible();
             tree.EndUpdate();
             building = false;
         }

@@ -33,28 +33,37 @@ namespace GalvaLin.Tests
             Assert.IsType<DlgAbout>(ui.Dialogs.Single());
         }
 
+        /// <summary>
+        /// Mono 6.8 first runs the address as a program found on PATH, and never reaches xdg-open after
+        /// that fails (it gives up with "Cannot find the specified file"); so the stand-in opener sits
+        /// where the address itself resolves on PATH and writes down the address it was started as.
+        /// </summary>
         [Theory]
         [InlineData(typeof(btnM2SWeb), "annrep.html")]
         [InlineData(typeof(btnM2SHelp), "help.html")]
         [InlineData(typeof(btnM2SLog), "video.html")]
-        public void WebButtonsHandTheirPageToTheDesktopOpener(Type button, string page)
+        public void WebButtonsHandTheirPageToTheDesktop(Type button, string page)
         {
             Host.NewMap();
             string folder = Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string site = Path.Combine(folder, "http:", "www.tool-vendor.example");
             string opened = Path.Combine(folder, "opened");
-            string opener = Path.Combine(folder, "xdg-open");
-            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > '" + opened + ".part' && mv '" + opened + ".part' '" + opened + "'\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+            Directory.CreateDirectory(site);
+            foreach (string name in new[] { "annrep.html", "help.html", "video.html" })
+            {
+                File.WriteAllText(Path.Combine(site, name), "#!/bin/sh\nprintf '%s' \"${0#" + folder + "/}\" > " + opened + "\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(site, name)).WaitForExit();
+            }
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
             try
             {
                 Ui.Click((ESRI.ArcGIS.Desktop.AddIns.Button)Activator.CreateInstance(button));
-                for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                for (int i = 0; i < 50 && !File.Exists(opened); i++)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
+                System.Threading.Thread.Sleep(100);
                 Assert.Equal("http://www.tool-vendor.example/" + page, File.ReadAllText(opened));
             }
             finally
