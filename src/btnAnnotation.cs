@@ -570,6 +570,7 @@ namespace GalvaLin
 
                 IOverposterLayerProperties2 pOverposterLayerProps2 = pOverposterLayerProps as IOverposterLayerProperties2;
                 pOverposterLayerProps2.TagUnplaced = false;
+                pLabelEngineLayerProperties.Symbol = (m_pDefaultSym as IClone).Clone() as ITextSymbol;
                 pLabelEngineLayerProperties.BasicOverposterLayerProperties = pOverposterLayerProps as IBasicOverposterLayerProperties;
             }
             catch (Exception ex)

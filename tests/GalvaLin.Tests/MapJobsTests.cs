@@ -49,22 +49,19 @@ namespace GalvaLin.Tests
             string site = Path.Combine(folder, "http:", "www.tool-vendor.example");
             string opened = Path.Combine(folder, "opened");
             Directory.CreateDirectory(site);
-            foreach (string name in new[] { "annrep.html", "help.html", "video.html" })
-            {
-                File.WriteAllText(Path.Combine(site, name), "#!/bin/sh\nprintf '%s' \"${0#" + folder + "/}\" > " + opened + "\n");
-                System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(site, name)).WaitForExit();
-            }
+            File.WriteAllText(Path.Combine(site, page), "#!/bin/sh\nprintf '%s' \"${0#" + folder + "/}\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(site, page)).WaitForExit();
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
             try
             {
                 Ui.Click((ESRI.ArcGIS.Desktop.AddIns.Button)Activator.CreateInstance(button));
-                for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                string text = "";
+                for (int i = 0; i < 50 && (text = File.Exists(opened) ? File.ReadAllText(opened) : "") == ""; i++)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
-                System.Threading.Thread.Sleep(100);
-                Assert.Equal("http://www.tool-vendor.example/" + page, File.ReadAllText(opened));
+                Assert.Equal("http://www.tool-vendor.example/" + page, text);
             }
             finally
             {
