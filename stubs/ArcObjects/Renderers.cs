@@ -48,25 +48,50 @@ namespace ESRI.ArcGIS.Carto
         void GetSymbolRotation3DExpressions(out string expressionX, out string expressionY, out string expressionZ);
     }
 
-    /// <summary>The rotation settings both renderers keep.</summary>
-    internal class Rotation
+    /// <summary>The rotation settings that both renderers keep, and their description.</summary>
+    public abstract class RotationRenderer : IRotationRenderer, IRotationRenderer2
     {
-        internal string Field;
-        internal esriSymbolRotationType Type;
-        internal esriSymbolRotationType TypeZ;
-        internal esriSymbolRotation3DFlags[] Flags = new esriSymbolRotation3DFlags[3];
-        internal string[] Expressions = { "", "", "" };
+        private esriSymbolRotation3DFlags[] flags = new esriSymbolRotation3DFlags[3];
+        private string[] expressions = { "", "", "" };
 
-        public override string ToString()
+        public string RotationField { get; set; }
+        public esriSymbolRotationType RotationType { get; set; }
+        public esriSymbolRotationType SymbolRotation3DRotationTypeZ { get; set; }
+
+        public void SetSymbolRotation3DFlags(esriSymbolRotation3DFlags flagX, esriSymbolRotation3DFlags flagY, esriSymbolRotation3DFlags flagZ)
+        {
+            flags = new[] { flagX, flagY, flagZ };
+        }
+
+        public void GetSymbolRotation3DFlags(out esriSymbolRotation3DFlags flagX, out esriSymbolRotation3DFlags flagY, out esriSymbolRotation3DFlags flagZ)
+        {
+            flagX = flags[0];
+            flagY = flags[1];
+            flagZ = flags[2];
+        }
+
+        public void SetSymbolRotation3DExpressions(string expressionX, string expressionY, string expressionZ)
+        {
+            expressions = new[] { expressionX, expressionY, expressionZ };
+        }
+
+        public void GetSymbolRotation3DExpressions(out string expressionX, out string expressionY, out string expressionZ)
+        {
+            expressionX = expressions[0];
+            expressionY = expressions[1];
+            expressionZ = expressions[2];
+        }
+
+        protected string RotationText()
         {
             string text = "";
-            if (!string.IsNullOrEmpty(Field))
+            if (!string.IsNullOrEmpty(RotationField))
             {
-                text += ", rotated by " + Field + " (" + Type.ToString().Substring(16) + ")";
+                text += ", rotated by " + RotationField + " (" + RotationType.ToString().Substring(16) + ")";
             }
-            if (Flags[2] != esriSymbolRotation3DFlags.esriSymbolRotation3DNone)
+            if (flags[2] != esriSymbolRotation3DFlags.esriSymbolRotation3DNone)
             {
-                text += ", rotated by " + Expressions[2] + " (" + TypeZ.ToString().Substring(16) + ")";
+                text += ", rotated by " + expressions[2] + " (" + SymbolRotation3DRotationTypeZ.ToString().Substring(16) + ")";
             }
             return text;
         }
@@ -83,38 +108,8 @@ namespace ESRI.ArcGIS.Carto
     {
     }
 
-    public class SimpleRendererClass : SimpleRenderer, ISimpleRenderer, IFeatureRenderer, IRotationRenderer, IRotationRenderer2
+    public class SimpleRendererClass : RotationRenderer, SimpleRenderer, ISimpleRenderer, IFeatureRenderer
     {
-        private readonly Rotation rotation = new Rotation();
-
-        public string RotationField { get => rotation.Field; set => rotation.Field = value; }
-        public esriSymbolRotationType RotationType { get => rotation.Type; set => rotation.Type = value; }
-        public esriSymbolRotationType SymbolRotation3DRotationTypeZ { get => rotation.TypeZ; set => rotation.TypeZ = value; }
-
-        public void SetSymbolRotation3DFlags(esriSymbolRotation3DFlags flagX, esriSymbolRotation3DFlags flagY, esriSymbolRotation3DFlags flagZ)
-        {
-            rotation.Flags = new[] { flagX, flagY, flagZ };
-        }
-
-        public void GetSymbolRotation3DFlags(out esriSymbolRotation3DFlags flagX, out esriSymbolRotation3DFlags flagY, out esriSymbolRotation3DFlags flagZ)
-        {
-            flagX = rotation.Flags[0];
-            flagY = rotation.Flags[1];
-            flagZ = rotation.Flags[2];
-        }
-
-        public void SetSymbolRotation3DExpressions(string expressionX, string expressionY, string expressionZ)
-        {
-            rotation.Expressions = new[] { expressionX, expressionY, expressionZ };
-        }
-
-        public void GetSymbolRotation3DExpressions(out string expressionX, out string expressionY, out string expressionZ)
-        {
-            expressionX = rotation.Expressions[0];
-            expressionY = rotation.Expressions[1];
-            expressionZ = rotation.Expressions[2];
-        }
-
         public ISymbol Symbol { get; set; }
 
         public ISymbol get_SymbolByFeature(IFeature feature)
@@ -124,7 +119,7 @@ namespace ESRI.ArcGIS.Carto
 
         public override string ToString()
         {
-            return "single symbol: " + (Symbol == null ? "none" : Symbol.ToString()) + rotation;
+            return "single symbol: " + (Symbol == null ? "none" : Symbol.ToString()) + RotationText();
         }
     }
 
@@ -151,38 +146,8 @@ namespace ESRI.ArcGIS.Carto
     {
     }
 
-    public class UniqueValueRendererClass : UniqueValueRenderer, IUniqueValueRenderer, IFeatureRenderer, IRotationRenderer, IRotationRenderer2
+    public class UniqueValueRendererClass : RotationRenderer, UniqueValueRenderer, IUniqueValueRenderer, IFeatureRenderer
     {
-        private readonly Rotation rotation = new Rotation();
-
-        public string RotationField { get => rotation.Field; set => rotation.Field = value; }
-        public esriSymbolRotationType RotationType { get => rotation.Type; set => rotation.Type = value; }
-        public esriSymbolRotationType SymbolRotation3DRotationTypeZ { get => rotation.TypeZ; set => rotation.TypeZ = value; }
-
-        public void SetSymbolRotation3DFlags(esriSymbolRotation3DFlags flagX, esriSymbolRotation3DFlags flagY, esriSymbolRotation3DFlags flagZ)
-        {
-            rotation.Flags = new[] { flagX, flagY, flagZ };
-        }
-
-        public void GetSymbolRotation3DFlags(out esriSymbolRotation3DFlags flagX, out esriSymbolRotation3DFlags flagY, out esriSymbolRotation3DFlags flagZ)
-        {
-            flagX = rotation.Flags[0];
-            flagY = rotation.Flags[1];
-            flagZ = rotation.Flags[2];
-        }
-
-        public void SetSymbolRotation3DExpressions(string expressionX, string expressionY, string expressionZ)
-        {
-            rotation.Expressions = new[] { expressionX, expressionY, expressionZ };
-        }
-
-        public void GetSymbolRotation3DExpressions(out string expressionX, out string expressionY, out string expressionZ)
-        {
-            expressionX = rotation.Expressions[0];
-            expressionY = rotation.Expressions[1];
-            expressionZ = rotation.Expressions[2];
-        }
-
         private string[] fields = new string[0];
         private readonly List<string> values = new List<string>();
         private readonly Dictionary<string, string> labels = new Dictionary<string, string>();
@@ -251,7 +216,7 @@ namespace ESRI.ArcGIS.Carto
         public override string ToString()
         {
             return "unique values on " + string.Join(FieldDelimiter, fields) + ", " + values.Count + " values"
-                + (UseDefaultSymbol && DefaultSymbol != null ? ", default " + DefaultSymbol : "") + rotation;
+                + (UseDefaultSymbol && DefaultSymbol != null ? ", default " + DefaultSymbol : "") + RotationText();
         }
     }
 }
