@@ -106,7 +106,9 @@ namespace GalvaLin.Tests
                     ui.Dialogs.Add(top);
                     if (queue.Count > 0)
                     {
-                        queue.Dequeue()(top);
+                        // Posted, not called: Mono's timer does not tick again until this tick returns,
+                        // and a message box that the answer raises must still be closed.
+                        top.BeginInvoke(queue.Dequeue(), top);
                     }
                     else
                     {

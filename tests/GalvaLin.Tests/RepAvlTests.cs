@@ -171,7 +171,9 @@ namespace GalvaLin.Tests
             Ui ui = Ui.Click(new btnRepAvl(), form =>
             {
                 Host.Field<RadioButton>(form, "radioRotationGeo").Checked = true;
-                Ok(Path.Combine(dir, "missing"), "[空]")(form);
+                ((DlgRepAvl)form).tbPathAvl.Text = Path.Combine(dir, "missing");
+                // posted: the message box it raises must open outside the answering timer's tick
+                Host.Press(form, "buttonOK");
             }, form => Host.Press(form, "buttonCancel"));
 
             Assert.Equal(new[] { "指定Avl符号路径不存在！" }, ui.Messages);
