@@ -258,7 +258,7 @@ namespace GalvaLin.Tests
                 DlgRepStylePoint d = (DlgRepStylePoint)f;
                 d.tbFieldStyle.Text = "";
                 // posted: the message box it raises must open outside the answering timer's tick
-                d.BeginInvoke((MethodInvoker)(() => Host.Press(d, "buttonOK")));
+                Host.Press(d, "buttonOK");
             }, f =>
             {
                 DlgRepStylePoint d = (DlgRepStylePoint)f;
