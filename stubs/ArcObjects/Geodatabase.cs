@@ -172,8 +172,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public IFeatureCursor Search(IQueryFilter filter, bool recycling)
         {
-            IntPtr unknown = Marshal.GetComInterfaceForObject(new FeatureCursor(features.ToArray()), typeof(IFeatureCursor));
-            return (IFeatureCursor)Marshal.GetTypedObjectForIUnknown(unknown, typeof(FeatureCursorClass));
+            return (IFeatureCursor)ESRI.ArcGIS.Framework.StyleGalleryClass.ComWrapper(new FeatureCursor(features.ToArray()), typeof(IFeatureCursor), typeof(FeatureCursorClass));
         }
 
         public IEnumRelationshipClass get_RelationshipClasses(esriRelRole role)
