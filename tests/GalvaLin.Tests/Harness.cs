@@ -84,6 +84,10 @@ namespace GalvaLin.Tests
             Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
             Form lastTarget = null;
             bool boxSinceLast = false;
+            // Mono drops an exception out of a posted answer and leaves its dialog open: it is kept here,
+            // every open form is closed, and the test fails with it; so does a dialog left open by its answer.
+            Exception failure = null;
+            DateTime answeredAt = DateTime.MaxValue;
             Timer timer = new Timer() { Interval = 50 };
             timer.Tick += (s, e) =>
             {
@@ -93,7 +97,15 @@ namespace GalvaLin.Tests
                     return;
                 }
                 FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                if (text != null)
+                if (failure == null && top == lastTarget && !boxSinceLast && DateTime.Now - answeredAt > TimeSpan.FromSeconds(30))
+                {
+                    failure = new TimeoutException(top.GetType().Name + " \"" + top.Text + "\" is still open after its answer");
+                }
+                if (failure != null)
+                {
+                    top.Close();
+                }
+                else if (text != null)
                 {
                     ui.Messages.Add((string)text.GetValue(top));
                     boxSinceLast = true;
@@ -104,11 +116,23 @@ namespace GalvaLin.Tests
                     lastTarget = top;
                     boxSinceLast = false;
                     ui.Dialogs.Add(top);
+                    answeredAt = DateTime.Now;
                     if (queue.Count > 0)
                     {
                         // Posted, not called: Mono's timer does not tick again until this tick returns,
                         // and a message box that the answer raises must still be closed.
-                        top.BeginInvoke(queue.Dequeue(), top);
+                        Action<Form> answer = queue.Dequeue();
+                        top.BeginInvoke((Action)(() =>
+                        {
+                            try
+                            {
+                                answer(top);
+                            }
+                            catch (Exception ex)
+                            {
+                                failure = ex;
+                            }
+                        }));
                     }
                     else
                     {
@@ -125,6 +149,10 @@ namespace GalvaLin.Tests
             {
                 timer.Stop();
                 timer.Dispose();
+            }
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
             }
             return ui;
         }
