@@ -27,9 +27,9 @@ namespace GalvaLin
     /// </summary>
     public partial class btnRepCode : ESRI.ArcGIS.Desktop.AddIns.Button
     {
-        private Dictionary<string, string> dicMarkSymbol = new Dictionary<string, string>();
-        private Dictionary<string, string> dicLineSymbol = new Dictionary<string, string>();
-        private Dictionary<string, string> dicFillSymbol = new Dictionary<string, string>();
+        private Dictionary<string, string> dicMarkSymbol = pubMap.dicMarkSymbol;
+        private Dictionary<string, string> dicLineSymbol = pubMap.dicLineSymbol;
+        private Dictionary<string, string> dicFillSymbol = pubMap.dicFillSymbol;
 
         protected override void OnClick()
         {
@@ -39,7 +39,7 @@ namespace GalvaLin
             if (pMap.LayerCount <= 0)
                 return;
             // The dialog receives this button's three name maps and may fill them; they are
-            // cleared again once the click finishes, so each run starts empty.
+            // cleared again once the click finishes, which empties pubMap's shared rules as well.
             DlgRepCode dlg = new DlgRepCode(dicMarkSymbol, dicLineSymbol, dicFillSymbol);
             if (dlg.ShowDialog() == DialogResult.OK)
             {

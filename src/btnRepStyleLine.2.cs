@@ -25,9 +25,9 @@ namespace GalvaLin
         /// These three maps are handed to the dialog, and after it closes they are read as
         /// MapGIS-to-ArcGIS symbol name lookups.
         /// </summary>
-        Dictionary<string, string> dicMarkSymbol = new Dictionary<string, string>();
-        Dictionary<string, string> dicLineSymbol = new Dictionary<string, string>();
-        Dictionary<string, string> dicFillSymbol = new Dictionary<string, string>();
+        Dictionary<string, string> dicMarkSymbol = pubMap.dicMarkSymbol;
+        Dictionary<string, string> dicLineSymbol = pubMap.dicLineSymbol;
+        Dictionary<string, string> dicFillSymbol = pubMap.dicFillSymbol;
 
         protected override void OnClick()
         {

@@ -1,6 +1,6 @@
 /*
  * Applies unique-value symbology to every valid, visible polyline layer of the focus map once the
- * dialog is confirmed. OnClick hands the dialog this button's symbol match rules, stores the chosen
+ * dialog is confirmed. OnClick hands the dialog the shared symbol match rules, stores the chosen
  * style, size and colour field names in the instance fields, suspends drawing and calls
  * RenderAllLayersStyle, which passes each polyline layer to RenderPolylineLayerWithStyle. That
  * method scans every feature, makes one class per distinct combination of field values joined by

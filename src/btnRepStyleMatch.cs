@@ -30,10 +30,11 @@ namespace GalvaLin
         /// are passed to DlgMatchSymbol on every click, so their contents persist between clicks of
         /// this button. Whatever they hold when the dialog closes is what MatchArcGISSymbolName
         /// reads.
+        /// They are pubMap's: shared with btnRepCode and the style legend buttons, emptied by 清理缓存.
         /// </summary>
-        private System.Collections.Generic.Dictionary<string, string> mdicMarkSymbol = new System.Collections.Generic.Dictionary<string, string>(); //标注基本符号映射字典
-        private System.Collections.Generic.Dictionary<string, string> mdicLineSymbol = new System.Collections.Generic.Dictionary<string, string>(); //线基本符号映射字段
-        private System.Collections.Generic.Dictionary<string, string> mdicFillSymbol = new System.Collections.Generic.Dictionary<string, string>(); //面基本符号映射字段
+        private System.Collections.Generic.Dictionary<string, string> mdicMarkSymbol = pubMap.dicMarkSymbol; //标注基本符号映射字典
+        private System.Collections.Generic.Dictionary<string, string> mdicLineSymbol = pubMap.dicLineSymbol; //线基本符号映射字段
+        private System.Collections.Generic.Dictionary<string, string> mdicFillSymbol = pubMap.dicFillSymbol; //面基本符号映射字段
 
         /// <summary>
         /// When true, the matched gallery symbol takes over settings from the symbol it replaces:

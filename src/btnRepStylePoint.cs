@@ -23,11 +23,11 @@ namespace GalvaLin
         //http://help.arcgis.com/en/arcgisdesktop/10.0/help/index.html#//004p00000241000000.htm
         //http://webhelp.esri.com/arcgisengine/9.3/index.htm#geodatabase/Unique_value_renderers.htm
         //http://webhelp.esri.com/arcgisengine/9.3/index.htm#cartography/Updating_the_renderer_from_code.htm
-        Dictionary<string, string> dicMarkSymbol = new Dictionary<string, string>();
+        Dictionary<string, string> dicMarkSymbol = pubMap.dicMarkSymbol;
        
 
-        Dictionary<string, string> dicLineSymbol = new Dictionary<string, string>();
-        Dictionary<string, string> dicFillSymbol = new Dictionary<string, string>();
+        Dictionary<string, string> dicLineSymbol = pubMap.dicLineSymbol;
+        Dictionary<string, string> dicFillSymbol = pubMap.dicFillSymbol;
 
         public btnRepStylePoint()
         {

@@ -1,6 +1,6 @@
 /*
  * Applies unique-value symbology to every valid, visible polygon layer of the focus map once the
- * dialog is confirmed. OnClick hands the dialog this button's symbol match rules, stores the chosen
+ * dialog is confirmed. OnClick hands the dialog the shared symbol match rules, stores the chosen
  * style and colour field names, suspends drawing and events, and calls RenderAllLayersStyle, which
  * hands each polygon layer to RenderPolygonLayerWithStyle. That method reads every feature, makes
  * one class per distinct style value or style and colour pair, and gives each class the gallery

@@ -22,6 +22,9 @@ namespace GalvaLin
         public static esriSymbolRotationType Type_Rotation = esriSymbolRotationType.esriRotateSymbolArithmetic;
         public static m2sColorModel Type_ColorModel = m2sColorModel.m2sColorRGB;
 
+        // Symbol-name rules (source symbol name to gallery name): loaded by DlgRepCode and DlgMatchSymbol,
+        // read through their own fields by btnRepCode, btnRepStyleLine/Poly/Point and btnRepStyleMatch,
+        // emptied by 清理缓存 (btnRepProperty).
         public static Dictionary<string, string> dicMarkSymbol = new Dictionary<string, string>();
         public static Dictionary<string, string> dicLineSymbol = new Dictionary<string, string>();
         public static Dictionary<string, string> dicFillSymbol = new Dictionary<string, string>();

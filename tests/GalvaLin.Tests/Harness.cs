@@ -16,10 +16,16 @@ namespace GalvaLin.Tests
 {
     static class Host
     {
-        /// <summary>Starts a new running application and returns its empty focus map.</summary>
+        /// <summary>
+        /// Starts a new running application and returns its empty focus map; the add-in is loaded afresh,
+        /// so its shared symbol-name rules start empty.
+        /// </summary>
         public static IMap NewMap()
         {
             StandInHost.Start();
+            pubMap.dicMarkSymbol.Clear();
+            pubMap.dicLineSymbol.Clear();
+            pubMap.dicFillSymbol.Clear();
             return ArcMap.Document.FocusMap;
         }
 

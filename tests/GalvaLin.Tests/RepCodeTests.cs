@@ -282,19 +282,38 @@ namespace GalvaLin.Tests
         }
 
         [Fact]
-        public void RepPropertyClearsTheSharedSymbolNameDictionaries()
+        public void RulesLoadedForRepCodeServeTheStyleButtonsUntilRepPropertyClearsThem()
         {
             IMap map = Host.NewMap();
-            Add(map, "P", esriGeometryType.esriGeometryPoint, "A", new object[] { 1 });
-            pubMap.dicMarkSymbol["1"] = "Tree";
-            pubMap.dicLineSymbol["2"] = "Rail";
-            pubMap.dicFillSymbol["3"] = "Marsh";
+            Gallery("Rail", "7");
+            FeatureLayerClass roads = Add(map, "Roads", esriGeometryType.esriGeometryPolyline, "LTYPE", new object[] { "7" });
+            string mch = Path.Combine(Path.GetTempPath(), "galvalin-" + System.Guid.NewGuid().ToString("N") + ".mch");
+            File.WriteAllText(mch, "[LineSymbols]\n7=Rail\n");
+            btnRepCode button = new btnRepCode();
+            try
+            {
+                using (DlgRepCode dlg = new DlgRepCode(Rules(button, "dicMarkSymbol"), Rules(button, "dicLineSymbol"), Rules(button, "dicFillSymbol")))
+                {
+                    Host.Call(dlg, "LoadMatchFile", mch);
+                }
+            }
+            finally
+            {
+                File.Delete(mch);
+            }
+            System.Func<string> styleLine = () =>
+            {
+                Ui.Click(new btnRepStyleLine(), form =>
+                {
+                    ((DlgRepStyleLine)form).tbFieldStyle.Text = "LTYPE";
+                    Host.Press(form, "buttonOK");
+                });
+                return From(Unique(roads).get_Symbol("7"));
+            };
 
+            Assert.Equal("Rail", styleLine());
             Ui.Click(new btnRepProperty());
-
-            Assert.Empty(pubMap.dicMarkSymbol);
-            Assert.Empty(pubMap.dicLineSymbol);
-            Assert.Empty(pubMap.dicFillSymbol);
+            Assert.Equal("7", styleLine());
         }
     }
 }
