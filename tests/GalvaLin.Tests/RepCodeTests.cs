@@ -81,6 +81,24 @@ namespace GalvaLin.Tests
             return Host.Field<Dictionary<string, string>>(button, name);
         }
 
+        /// <summary>Loads the match rules text into the button's dictionaries through DlgRepCode, behind its licence check.</summary>
+        static void LoadRules(btnRepCode button, string text)
+        {
+            string mch = Path.Combine(Path.GetTempPath(), "galvalin-" + System.Guid.NewGuid().ToString("N") + ".mch");
+            File.WriteAllText(mch, text);
+            try
+            {
+                using (DlgRepCode dlg = new DlgRepCode(Rules(button, "dicMarkSymbol"), Rules(button, "dicLineSymbol"), Rules(button, "dicFillSymbol")))
+                {
+                    Host.Call(dlg, "LoadMatchFile", mch);
+                }
+            }
+            finally
+            {
+                File.Delete(mch);
+            }
+        }
+
         static string Text(Dictionary<string, string> rules)
         {
             return string.Join(",", rules.Select(r => r.Key + "=" + r.Value));
@@ -231,21 +249,9 @@ namespace GalvaLin.Tests
             IMap map = Host.NewMap();
             pubMap.Type_Rotation = esriSymbolRotationType.esriRotateSymbolGeographic;
             Gallery("12", "Tree", "Rail", "Marsh");
-            string mch = Path.Combine(Path.GetTempPath(), "galvalin-" + System.Guid.NewGuid().ToString("N") + ".mch");
-            File.WriteAllText(mch, "; rules\n[MarkSymbols]\n12=Tree\n12=Other\n[LineSymbols]\n12=Rail\n[FillSymbols]\n12=Marsh\n");
             btnRepCode button = new btnRepCode();
             Rules(button, "dicMarkSymbol")["99"] = "Stale";
-            try
-            {
-                using (DlgRepCode dlg = new DlgRepCode(Rules(button, "dicMarkSymbol"), Rules(button, "dicLineSymbol"), Rules(button, "dicFillSymbol")))
-                {
-                    Host.Call(dlg, "LoadMatchFile", mch);
-                }
-            }
-            finally
-            {
-                File.Delete(mch);
-            }
+            LoadRules(button, "; rules\n[MarkSymbols]\n12=Tree\n12=Other\n[LineSymbols]\n12=Rail\n[FillSymbols]\n12=Marsh\n");
             Assert.Equal(new[] { "12=Tree", "12=Rail", "12=Marsh" },
                 new[] { "dicMarkSymbol", "dicLineSymbol", "dicFillSymbol" }.Select(d => Text(Rules(button, d))));
             FeatureLayerClass wells = Add(map, "Wells", esriGeometryType.esriGeometryPoint, Field + ",M2S_ANGLE", new object[] { C1, 30 });
@@ -287,20 +293,7 @@ namespace GalvaLin.Tests
             IMap map = Host.NewMap();
             Gallery("Rail", "7");
             FeatureLayerClass roads = Add(map, "Roads", esriGeometryType.esriGeometryPolyline, "LTYPE", new object[] { "7" });
-            string mch = Path.Combine(Path.GetTempPath(), "galvalin-" + System.Guid.NewGuid().ToString("N") + ".mch");
-            File.WriteAllText(mch, "[LineSymbols]\n7=Rail\n");
-            btnRepCode button = new btnRepCode();
-            try
-            {
-                using (DlgRepCode dlg = new DlgRepCode(Rules(button, "dicMarkSymbol"), Rules(button, "dicLineSymbol"), Rules(button, "dicFillSymbol")))
-                {
-                    Host.Call(dlg, "LoadMatchFile", mch);
-                }
-            }
-            finally
-            {
-                File.Delete(mch);
-            }
+            LoadRules(new btnRepCode(), "[LineSymbols]\n7=Rail\n");
             System.Func<string> styleLine = () =>
             {
                 Ui.Click(new btnRepStyleLine(), form =>
