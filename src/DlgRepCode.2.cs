@@ -283,6 +283,8 @@ namespace GalvaLin
 
         private void toolStripBtnDetail_Click(object sender, EventArgs e)
         {
+            // A click on the view already shown changes nothing.
+            if (this.toolStripBtnDetail.Checked) return;
             // The two buttons toggle each other, so exactly one stays checked as long as they
             // start in opposite states, as the designer sets them.
             this.toolStripBtnDetail.Checked = !this.toolStripBtnDetail.Checked;
@@ -293,6 +295,7 @@ namespace GalvaLin
 
         private void toolStripBtnTile_Click(object sender, EventArgs e)
         {
+            if (this.toolStripBtnTile.Checked) return;
             this.toolStripBtnDetail.Checked = !this.toolStripBtnDetail.Checked;
             this.toolStripBtnTile.Checked = !this.toolStripBtnTile.Checked;
             this.listGlyphs.View = View.LargeIcon;

@@ -21,7 +21,7 @@ namespace GalvaLin
         [DllImport("kernel32",
          CharSet = CharSet.Unicode)]
 
-        private static extern long WritePrivateProfileString(string section,
+        private static extern int WritePrivateProfileString(string section,
          string key,
          string val,
          string filePath);
@@ -32,7 +32,7 @@ namespace GalvaLin
 
         [DllImport("kernel32",
          CharSet = CharSet.Unicode)]
-        private static extern long GetPrivateProfileString(string section,
+        private static extern int GetPrivateProfileString(string section,
          string key,
          string strDefault,
          System.Text.StringBuilder retVal,
@@ -149,7 +149,7 @@ namespace GalvaLin
             List<string> result = new List<string>();
             Byte[] buf = new Byte[65536];
             // A null section asks the API for the names of all sections instead of one value.
-            long len = GetPrivateProfileString(null, null, null, buf, buf.Length, iniFilename);
+            long len = GetPrivateProfileString(null, null, null, buf, buf.Length / 2, iniFilename);
             int j = 0;
             // len counts UTF-16 characters, so the loop walks len*2 bytes two at a time, and each
             // zero character ends a name. For the characters A B 0 C 0 with len 5, the zeros at
@@ -176,7 +176,7 @@ namespace GalvaLin
             Byte[] buf = new Byte[65536];
             // A section name with a null key asks for that section's key names, split the same way
             // as in ReadSections.
-            long len = GetPrivateProfileString(SectionName, null, null, buf, buf.Length, iniFilename);
+            long len = GetPrivateProfileString(SectionName, null, null, buf, buf.Length / 2, iniFilename);
             int j = 0;
             for (int i = 0; i < len * 2; i += 2)
             {

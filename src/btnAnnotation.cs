@@ -694,7 +694,7 @@ namespace GalvaLin
                 if (pGFLyr.Valid && pGFLyr.Visible)
                 {
                     IFeatureClass pFC = pGFLyr.FeatureClass;
-                    if (pFC.FindField(strAnnoField) > 0)
+                    if (pFC.FindField(strAnnoField) >= 0)
                     {
                         // The engine is picked by looking for "Maplex" in the combo text.
                         // ChangeMaplexEngine uses the same test, so the label classes built here

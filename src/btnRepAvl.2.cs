@@ -60,11 +60,11 @@ namespace GalvaLin
         private void RenderLayerWithAVL(IGeoFeatureLayer pGFLyr, string pathOfAVL, string sRotateField)
         {
             IAVObjectConverter pAVCreateLegend = new AVObjectConverter() as IAVObjectConverter;
-            // 读取为AVObjectCollection
-            pAVCreateLegend.ReadObjects(pathOfAVL);
-            pAVCreateLegend.Reset();
             try
             {
+                // 读取为AVObjectCollection
+                pAVCreateLegend.ReadObjects(pathOfAVL);
+                pAVCreateLegend.Reset();
                 // 找到第一个图例。
                 IAVObject pAVObj = pAVCreateLegend.NextObject();
                 // Only the first object of type "Legend" is used; if the file has none, the layer

@@ -277,14 +277,12 @@ namespace GalvaLin
 
             //添加唯一值项
             bool isInUniqueValue = false;
-            IFeatureCursor pFeatureCursor = pGFLyr.FeatureClass.Search(null, true);
             IFeature pFeature = null;
             string strLegendCodeValue = string.Empty;
             int defaultFieldIndex = pGFLyr.FeatureClass.FindField(strLegendCode);
-            // The cursor is opened before this check, so an early return here leaves it
-            // unreleased.
             if (defaultFieldIndex == -1)
                 return false;
+            IFeatureCursor pFeatureCursor = pGFLyr.FeatureClass.Search(null, true);
             try
             {
                 while ((pFeature = pFeatureCursor.NextFeature()) != null)
@@ -378,13 +376,13 @@ namespace GalvaLin
 
             //添加唯一值项
             bool isInUniqueValue = false;
-            IFeatureCursor pFeatureCursor = pGFLyr.FeatureClass.Search(null, true);
             IFeature pFeature = null;
             string strLegendCodeValue = string.Empty;
             //以默认编码字段渲染
             int defaultFieldIndex = pGFLyr.FeatureClass.FindField(strLegendCode);
             if (defaultFieldIndex == -1)
                 return false;
+            IFeatureCursor pFeatureCursor = pGFLyr.FeatureClass.Search(null, true);
             try
             {
                 while ((pFeature = pFeatureCursor.NextFeature()) != null)
@@ -435,10 +433,10 @@ namespace GalvaLin
             }
             catch (Exception ex)
             {
-                // An exception here is shown and logged, and the layer still gets the renderer
-                // holding the values added before the failure.
+                // An exception here is shown and logged, and the layer keeps its renderer.
                 MessageBox.Show(ex.Message);
                 LogHelper.WriteLog(ex.Message, ex);
+                return false;
             }
             finally
             {

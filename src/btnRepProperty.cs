@@ -50,12 +50,14 @@ namespace GalvaLin
         /// marker symbols, puts the symbol's size into the size field. Returns false for a null
         /// layer or on any exception, which is logged; otherwise returns true, even when the size
         /// field is absent.
+        /// A layer without the code field gives false before any feature is read.
         /// </summary>
         private bool SaveSymbolProperty(ESRI.ArcGIS.Carto.IGeoFeatureLayer pGeoLyr, string sRepField, string sSizeField, string sColorField, string sRotateField)
         {
             if (pGeoLyr == null) return false;
             //判断当前图层是否具备相应的符号化字段
             int iFldRepCode = pGeoLyr.FeatureClass.FindField(sRepField);
+            if (iFldRepCode == -1) return false;
             // FindField returns -1 for a missing field, and the size check below relies on that to
             // skip writing.
             int iFldSize = pGeoLyr.FeatureClass.FindField(sSizeField);
@@ -82,13 +84,12 @@ namespace GalvaLin
                     {
                         IMarkerSymbol pMarkerSymbol = pSymbol as IMarkerSymbol;
                         // Only marker sizes are written, and only if the size field exists;
-                        // colour, rotation and code fields are looked up but unused.
+                        // colour and rotation fields are looked up but unused.
                         if (iFldSize >= 0)
                         {
                             double dblSize = pMarkerSymbol.Size;
-                            // The value goes into the feature buffer only; pFeature.Store is never
-                            // called.
                             pFeature.set_Value(iFldSize, dblSize);
+                            pFeature.Store();
                         }
                     }
 
@@ -120,8 +121,7 @@ namespace GalvaLin
             while ((pLayer = pLayers.Next()) != null)
             {
                 ESRI.ArcGIS.Carto.IGeoFeatureLayer pGFLyr = pLayer as ESRI.ArcGIS.Carto.IGeoFeatureLayer;
-                // Layers that pass this check count even when they lack every named field, because
-                // SaveSymbolProperty still returns true for them.
+                // Layers that pass this check count only when they have the code field.
                 if (pGFLyr.Valid && pGFLyr.Visible)
                 {
                     if (SaveSymbolProperty(pGFLyr, sRepField, sSizeField, sColorField, sRotateField))

@@ -82,7 +82,7 @@ namespace GalvaLin
             if (pMap.LayerCount <= 0) return;//如果没有数据则退出
             
             DlgRepStyle frmRepStyle = new DlgRepStyle();
-            if (frmRepStyle.ShowDialog() != DialogResult.OK) return;
+            if (frmRepStyle.ShowDialog() != DialogResult.OK) { frmRepStyle.Dispose(); return; }
 
             ESRI.ArcGIS.esriSystem.IStatusBar pStatusBar = ArcMap.Application.StatusBar;
             pStatusBar.set_Message(0, "正在设置图层样式...");
@@ -125,6 +125,7 @@ namespace GalvaLin
             else m_cm3 = m2sColorModel.m2sColorCMYK;
 
             #endregion
+            frmRepStyle.Dispose();
 
             // The Render methods read the instance fields rather than parameters, so this call has
             // to come after all the copies above.
@@ -283,9 +284,8 @@ namespace GalvaLin
                     }
                     if (iSizeField != -1)
                     {
-                        // Keeps at most four decimals and drops trailing zeros: 2.50 gives '2.5',
-                        // 1.23456 gives '1.2346', 0.5 gives '.5'.
-                        string sSize = string.Format("{0:####.####}", pFeature.get_Value(iSizeField));
+                        // The renderer's own text of the value: 2.50 gives '2.5', 0.5 gives '0.5'.
+                        string sSize = Convert.ToString(pFeature.get_Value(iSizeField));
                         sValue += ("," + sSize);
                     }
 
@@ -324,11 +324,11 @@ namespace GalvaLin
                             // below.
                             pMarkSymbol.Color = GetColor(m_cm1, sColor);
                         }
-                        if (iSizeField != -1)
+                        if (iSizeField != -1 && !Convert.IsDBNull(pFeature.get_Value(iSizeField)))
                         {
                             // The value is scaled by a fixed factor and clamped: 10 gives
                             // 28.3464567, 0 gives 0.001, and 200 gives 566.9, which becomes 500. A
-                            // null value throws here and ends the scan.
+                            // null value leaves the symbol's own size.
                             double dSize = Convert.ToDouble(pFeature.get_Value(iSizeField));
                             dSize = 2.83464567 * dSize;
                             if (dSize < 0.001)
@@ -370,11 +370,11 @@ namespace GalvaLin
                         string sExpress = "[" + m_fRotateField1 + "]";
                         // In arithmetic mode the expression adds 90 to the field value: a stored
                         // 30 evaluates to 120.
-                        if (pubMap.Type_Rotation == esriSymbolRotationType.esriRotateSymbolArithmetic)
+                        if (m_Rotation1 == esriSymbolRotationType.esriRotateSymbolArithmetic)
                         {
                             sExpress += " + 90";
                         }
-                        pRotaRender.SymbolRotation3DRotationTypeZ = pubMap.Type_Rotation;
+                        pRotaRender.SymbolRotation3DRotationTypeZ = m_Rotation1;
                         // Only the Z axis uses the expression; X and Y rotation stay off, and
                         // their expressions are passed empty.
                         pRotaRender.SetSymbolRotation3DFlags(
@@ -404,7 +404,7 @@ namespace GalvaLin
             int iFieId = pGFLyr.FeatureClass.FindField(m_fStyleName2);
             if (-1 == iFieId) return false;
             // With this field, 'Road' and '2' become the name 'Road_2', which is both the gallery
-            // name searched and the first key part.
+            // name searched and, as 'Road,2', the first two key parts.
             int iFieId2 = (m_fStyleName22.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fStyleName22) : -1);
             int iSizeField = (m_fSizeField2.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fSizeField2) : -1);
             int iColorField = (m_fColorField2.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fColorField2) : -1);
@@ -421,6 +421,7 @@ namespace GalvaLin
             // comma delimiter matching the key built in the loop.
             IUniqueValueRenderer pRenderer = new UniqueValueRenderer();
             int iCount = 1;
+            if (-1 != iFieId2) iCount += 1;
             if (-1 != iColorField) iCount += 1;
             if (-1 != iSizeField) iCount += 1;
             pRenderer.FieldCount = iCount;
@@ -430,6 +431,12 @@ namespace GalvaLin
 
             iCount = 0;
             pRenderer.set_Field(iCount, m_fStyleName2);
+            // The auxiliary field, when present, comes right after the style field.
+            if (-1 != iFieId2)
+            {
+                iCount += 1;
+                pRenderer.set_Field(iCount, m_fStyleName22);
+            }
 
             if (-1 != iColorField)
             {
@@ -453,12 +460,13 @@ namespace GalvaLin
                 while ((pFeature = pCursor.NextFeature()) != null)
                 {
                     string sStyleName = Convert.ToString(pFeature.get_Value(iFieId));
+                    sValue = sStyleName;
                     if (iFieId2 != -1)
                     {
                         string sColor = ((pFeature.get_Value(iFieId2)).ToString());
+                        sValue += ("," + sColor);
                         sStyleName = sStyleName + "_" + sColor;
                     }
-                    sValue = sStyleName;
 
                     if (iColorField != -1)
                     {
@@ -468,7 +476,7 @@ namespace GalvaLin
 
                     if (iSizeField != -1)
                     {
-                        string sSize = string.Format("{0:####.####}", pFeature.get_Value(iSizeField));
+                        string sSize = Convert.ToString(pFeature.get_Value(iSizeField));
                         sValue += ("," + sSize);
                     }
 
@@ -500,7 +508,7 @@ namespace GalvaLin
                             ILineSymbol pLineSymbol = pSymbol as ILineSymbol;
                             pLineSymbol.Color = GetColor(m_cm2, sColor);
                         }
-                        if (iSizeField != -1)
+                        if (iSizeField != -1 && !Convert.IsDBNull(pFeature.get_Value(iSizeField)))
                         {
                             // Line width uses the same scaling factor and 0.001 to 500 clamp as
                             // point size.

@@ -71,6 +71,7 @@ namespace GalvaLin
                 pStatusBar.ProgressAnimation.Hide();
                 pStatusBar.set_Message(0, "完成样式配置");
             }
+            dlgRepStyleLine.Dispose();
         }
 
         /// <summary>
@@ -168,9 +169,9 @@ namespace GalvaLin
                     sValueKeyTMP = sLineStyle;
                     if (fSize != -1)
                     {
-                        // The size goes into the key with at most four decimals. For example, 0.5
-                        // becomes ".5", and 0 becomes an empty string.
-                        string sSize = string.Format("{0:####.####}", pFeat.get_Value(fSize));
+                        // The size goes into the key as the renderer's own text of the value. For
+                        // example, 0.5 becomes "0.5", and 0 becomes "0".
+                        string sSize = Convert.ToString(pFeat.get_Value(fSize));
                         sValueKeyTMP = sValueKeyTMP + pUV_Rend.FieldDelimiter + sSize;
                     }
                     if (fColor != -1)
@@ -204,7 +205,7 @@ namespace GalvaLin
                             pValSym = (ISymbol)pClone.Clone();
                         }
 
-                        if (fSize != -1)
+                        if (fSize != -1 && !Convert.IsDBNull(pFeat.get_Value(fSize)))
                         {
                             // Converts millimetres to points (1 mm = 2.83464567 pt). For example,
                             // 0.2 mm gives 0.57, which is raised to 1, and the width is capped at
@@ -216,9 +217,10 @@ namespace GalvaLin
                                 dSize = 100;
                             (pValSym as ILineSymbol).Width = dSize;
                         }
-                        if (fColor != -1)
+                        // A null or non-numeric colour leaves the symbol's own colour.
+                        int valColor;
+                        if (fColor != -1 && int.TryParse(Convert.ToString(pFeat.get_Value(fColor)), out valColor))
                         {
-                            int valColor = Convert.ToInt32(pFeat.get_Value(fColor));
                             (pValSym as ILineSymbol).Color = RepStyle.GetColor(valColor);
                         }
                         //   存储值类

@@ -69,6 +69,7 @@ namespace GalvaLin
                 pStatusBar.ProgressAnimation.Hide();
                 pStatusBar.set_Message(0, "完成样式配置");
             }
+            dlg.Dispose();
         }
 
         protected override void OnUpdate()
@@ -201,10 +202,9 @@ namespace GalvaLin
                     //大小、颜色等渲染字段值                    
                     if (iSizeFieldIndex != -1)
                     {
-                        // This custom format drops trailing zeros and a zero integer part, e.g.
-                        // 2.50 gives "2.5" and 0.5 gives ".5", and the same text goes into the
+                        // As the renderer reads it, 2.50 gives "2.5" and 0.5 gives "0.5"; that text goes into the
                         // unique value key.
-                        string sFieldSizeV = string.Format("{0:####.####}", pFeature.get_Value(iSizeFieldIndex));
+                        string sFieldSizeV = Convert.ToString(pFeature.get_Value(iSizeFieldIndex));
                         sUniqueValue = sUniqueValue + pUVRenderer.FieldDelimiter + sFieldSizeV;
                     }
                     if (iColorFieldIndex != -1)
@@ -238,7 +238,7 @@ namespace GalvaLin
                             pSymbol = ((ISymbol)pDefSMS as IClone).Clone() as ISymbol;
                         }
 
-                        if (iSizeFieldIndex != -1)
+                        if (iSizeFieldIndex != -1 && !Convert.IsDBNull(pFeature.get_Value(iSizeFieldIndex)))
                         {
                             // 2.83464567 is points per millimetre, so a size field of 3 gives
                             // about 8.5 points before clamping to the 1 to 100 range.
@@ -256,10 +256,11 @@ namespace GalvaLin
                             pMarkSym.Size = dSize;
                         }
 
-                        if (iColorFieldIndex != -1)
+                        // A null size, or a null or non-numeric colour, leaves the symbol's own.
+                        int iColorRgb;
+                        if (iColorFieldIndex != -1 && int.TryParse(Convert.ToString(pFeature.get_Value(iColorFieldIndex)), out iColorRgb))
                         {
                             //渲染字段为颜色，该rgb值为颜色字面值，经计算求得
-                            int iColorRgb = Convert.ToInt32(pFeature.get_Value(iColorFieldIndex));
                             IMarkerSymbol pMarkSym = pSymbol as IMarkerSymbol;
                             //将ArcView颜色值转换为ArcMap值
                             pMarkSym.Color = RepStyle.GetColor(iColorRgb);

@@ -70,6 +70,7 @@ namespace GalvaLin
                 pStatusBar.ProgressAnimation.Hide();
                 pStatusBar.set_Message(0, "完成样式配置");
             }
+            dlgRepStylePoly.Dispose();
         }
 
         /// <summary>
@@ -191,11 +192,10 @@ namespace GalvaLin
                             pValSym = (ISymbol)pClone.Clone();
                         }
 
-                        if (fColor != -1)
+                        // A null or non-numeric colour leaves the symbol's own colour.
+                        int valColor;
+                        if (fColor != -1 && int.TryParse(Convert.ToString(pFeat.get_Value(fColor)), out valColor))
                         {
-                            // The color value must convert to an int. If it does not, the
-                            // exception ends the scan.
-                            int valColor = Convert.ToInt32(pFeat.get_Value(fColor));
                             (pValSym as IFillSymbol).Color = RepStyle.GetColor(valColor);
                         }
                         //   存储值类

@@ -32,6 +32,7 @@ namespace GalvaLin
             // clicks; ShowDialog blocks until the user closes it.
             DlgSymTTF dlg = new DlgSymTTF();
             dlg.ShowDialog();
+            dlg.Dispose();
         }
 
         protected override void OnUpdate()

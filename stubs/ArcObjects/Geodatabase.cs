@@ -58,6 +58,7 @@ namespace ESRI.ArcGIS.Geodatabase
         IObjectClass Class { get; }
         object get_Value(int index);
         void set_Value(int index, object value);
+        void Store();
     }
 
     [ComImport, Guid("C0A9B213-EEC5-4F45-8A55-36579414C089"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
@@ -209,6 +210,11 @@ namespace ESRI.ArcGIS.Geodatabase
             public void set_Value(int index, object value)
             {
                 Values[index] = value ?? DBNull.Value;
+            }
+
+            /// <summary>set_Value keeps each value at once, so nothing is left to write.</summary>
+            public void Store()
+            {
             }
         }
 

@@ -112,7 +112,7 @@ static char *load(const char *path, long *n)
 
 static long bom(const char *b, long n) { return n >= 3 && !memcmp(b, "\xEF\xBB\xBF", 3) ? 3 : 0; }
 
-long GetPrivateProfileStringW(const wc *sec, const wc *key, const wc *def, wc *out, int size, const wc *file)
+int GetPrivateProfileStringW(const wc *sec, const wc *key, const wc *def, wc *out, int size, const wc *file)
 {
     char *s, *k, *f, *b;
     int t = 0, dl = 0, list = !sec || !key, in = 0, found = 0;
@@ -148,7 +148,7 @@ long GetPrivateProfileStringW(const wc *sec, const wc *key, const wc *def, wc *o
     return t;
 }
 
-long WritePrivateProfileStringW(const wc *sec, const wc *key, const wc *val, const wc *file)
+int WritePrivateProfileStringW(const wc *sec, const wc *key, const wc *val, const wc *file)
 {
     char *s = u8(sec), *k = u8(key), *v = u8(val), *f = u8(file), *b = NULL, *txt = NULL;
     const char *nl;

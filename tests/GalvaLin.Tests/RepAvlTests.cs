@@ -143,20 +143,25 @@ namespace GalvaLin.Tests
             FeatureLayerClass none = Host.Layer("None", esriGeometryType.esriGeometryPoint, "A", new object[] { 1 });
             FeatureLayerClass broken = Host.Layer("Broken", esriGeometryType.esriGeometryPoint, "A", new object[] { 1 });
             FeatureLayerClass good = Host.Layer("Good", esriGeometryType.esriGeometryPolygon, "A", new object[] { 1 });
+            FeatureLayerClass corrupt = Host.Layer("Corrupt", esriGeometryType.esriGeometryPoint, "A", new object[] { 1 });
             map.AddLayer(none);
             map.AddLayer(broken);
+            map.AddLayer(corrupt);
             map.AddLayer(good);
-            IFeatureRenderer noneBefore = none.Renderer, brokenBefore = broken.Renderer;
+            IFeatureRenderer noneBefore = none.Renderer, brokenBefore = broken.Renderer, corruptBefore = corrupt.Renderer;
             Avl("None", "(ODB.1\n\tRoots:\t2\n)\n");
             Avl("Broken", "(Legend.1\n\tSymbolList:\t2\n)\n(SymList.2\n\tChild:\t9\n)\n");
+            // a file that cannot be read at all
+            Avl("Corrupt", "(Legend.x\n");
             Avl("Good", Simple);
 
             Ui ui = Ui.Click(new btnRepAvl(), Ok(dir, "[空]"));
 
-            Assert.Single(ui.Messages);
-            Assert.NotEqual(NoMatch, ui.Messages[0]);
+            Assert.Equal(2, ui.Messages.Count);
+            Assert.DoesNotContain(NoMatch, ui.Messages);
             Assert.Same(noneBefore, none.Renderer);
             Assert.Same(brokenBefore, broken.Renderer);
+            Assert.Same(corruptBefore, corrupt.Renderer);
             Assert.IsType<SimpleFillSymbolClass>(((ISimpleRenderer)good.Renderer).Symbol);
         }
 

@@ -270,21 +270,22 @@ namespace GalvaLin.Tests
         }
 
         [Fact]
-        public void ANonHexCodeLeavesPointAndLineLayersAndTheLineAndPolygonShowTheError()
+        public void ANonHexCodeLeavesEachLayerAndTheLineAndPolygonShowTheError()
         {
             IMap map = Host.NewMap();
             string bad = "XYZW" + C1.Substring(4);
             FeatureLayerClass point = Add(map, "P", esriGeometryType.esriGeometryPoint, Field, new object[] { C1 }, new object[] { bad });
             FeatureLayerClass line = Add(map, "L", esriGeometryType.esriGeometryPolyline, Field, new object[] { C1 }, new object[] { bad });
             FeatureLayerClass fill = Add(map, "A", esriGeometryType.esriGeometryPolygon, Field, new object[] { C1 }, new object[] { bad });
-            IFeatureRenderer pointBefore = point.Renderer, lineBefore = line.Renderer;
+            IFeatureRenderer pointBefore = point.Renderer, lineBefore = line.Renderer, fillBefore = fill.Renderer;
 
             Ui ui = Render(new btnRepCode(), map, "[空]");
 
-            Assert.Equal(2, ui.Messages.Count);
+            Assert.Equal(3, ui.Messages.Count);
+            Assert.Contains("未发现", ui.Messages[2]);
             Assert.Same(pointBefore, point.Renderer);
             Assert.Same(lineBefore, line.Renderer);
-            Assert.Equal(new[] { C1 }, Values(fill));
+            Assert.Same(fillBefore, fill.Renderer);
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using Xunit;
 
@@ -65,9 +66,10 @@ namespace GalvaLin.Tests
             Assert.Equal("[ANGLE] + 90", ExpressionZ(r));
 
             IUniqueValueRenderer rl = Uv(lines);
-            Assert.Equal(new[] { "LTYPE", "LCOLOR" }, Fields(rl));
-            Assert.Equal(new[] { "Road_2,0010203040" }, Values(rl));
-            ILineSymbol road = (ILineSymbol)rl.get_Symbol("Road_2,0010203040");
+            Assert.Equal(new[] { "LTYPE", "LTYPE2", "LCOLOR" }, Fields(rl));
+            Assert.Equal(new[] { "Road,2,0010203040" }, Values(rl));
+            Assert.Equal(1, Drawn(lines, rl.get_Symbol("Road,2,0010203040")));
+            ILineSymbol road = (ILineSymbol)rl.get_Symbol("Road,2,0010203040");
             Assert.Contains("from 'Road_2'", road.ToString());
             Assert.Equal("C16,32,48,64", Colour(road.Color));
 
@@ -82,16 +84,19 @@ namespace GalvaLin.Tests
         public void RepStyleScalesSizesToPointsAndClampsThem()
         {
             IMap map = Host.NewMap();
-            FeatureLayerClass pts = Host.Layer("pts", Pt, "STYLE,SIZE",
-                new object[] { "A", 0.0 }, new object[] { "A", 10.0 }, new object[] { "A", 200.0 });
+            FeatureLayerClass pts = Host.Layer("pts", Pt, "STYLE,SIZE", new object[] { "A", 0.0 }, new object[] { "A", 10.0 },
+                new object[] { "A", 200.0 }, new object[] { "A", 0.5 }, new object[] { "A", 1.23456 }, new object[] { "A", null });
             map.AddLayer(pts);
 
-            ClickRepStyle(d => d.cmbSizePoint.Text = "SIZE");
+            Ui ui = ClickRepStyle(d => d.cmbSizePoint.Text = "SIZE");
 
+            Assert.Empty(ui.Messages);
             IUniqueValueRenderer r = Uv(pts);
-            // The key's size keeps at most four decimals and drops a zero altogether.
-            Assert.Equal(new[] { "A,", "A,10", "A,200" }, Values(r));
-            Assert.Equal(new[] { 0.001, 28.3464567, 500 }, Values(r).Select(v => ((IMarkerSymbol)r.get_Symbol(v)).Size));
+            // Each key holds the size as the renderer reads it, so every feature is drawn by its own class;
+            // a null size keeps the symbol's own size.
+            Assert.Equal(new[] { "A,0", "A,10", "A,200", "A,0.5", "A,1.23456", "A," }, Values(r));
+            Assert.Equal(6, Drawn(pts, Values(r).Select(r.get_Symbol).ToArray()));
+            Assert.Equal(new[] { 0.001, 28.3464567, 500, 1.417322835, 3.499540158, 4 }, Values(r).Select(v => Math.Round(((IMarkerSymbol)r.get_Symbol(v)).Size, 9)));
         }
 
         [Fact]
@@ -150,17 +155,17 @@ namespace GalvaLin.Tests
         public void RepStyleReportsAFailedScanAndThatNothingMatched()
         {
             IMap map = Host.NewMap();
-            FeatureLayerClass nullSize = Host.Layer("nullSize", Pt, "STYLE,SIZE", new object[] { "A", null });
+            FeatureLayerClass badColour = Host.Layer("badColour", Pt, "STYLE,COLOR", new object[] { "A", "00GG0000" });
             FeatureLayerClass other = Host.Layer("other", Pg, "NAME", new object[] { "A" });
-            map.AddLayer(nullSize);
+            map.AddLayer(badColour);
             map.AddLayer(other);
-            IFeatureRenderer before = nullSize.Renderer;
+            IFeatureRenderer before = badColour.Renderer;
 
-            Ui ui = ClickRepStyle(d => d.cmbSizePoint.Text = "SIZE");
+            Ui ui = ClickRepStyle(d => d.cmbColorPoint.Text = "COLOR");
 
             Assert.Equal(2, ui.Messages.Count);
             Assert.Equal(NothingFound, ui.Messages[1]);
-            Assert.Same(before, nullSize.Renderer);
+            Assert.Same(before, badColour.Renderer);
             Assert.IsType<SimpleRendererClass>(other.Renderer);
         }
 
@@ -182,7 +187,8 @@ namespace GalvaLin.Tests
             IMap map = Host.NewMap();
             Item("Road", new SimpleLineSymbolClass() { Width = 3 });
             FeatureLayerClass roads = Host.Layer("roads", Ln, "LTYPE,LSIZE,LCOLOR",
-                new object[] { "R1", 0.2, 255 }, new object[] { "R1", 0.2, 255 }, new object[] { "Path", 50.0, 65280 });
+                new object[] { "R1", 0.2, 255 }, new object[] { "R1", 0.2, 255 }, new object[] { "Path", 50.0, 65280 },
+                new object[] { "R1", 0.0, null }, new object[] { "R1", null, 255 });
             map.AddLayer(roads);
             pubMap.Type_ColorModel = m2sColorModel.m2sColorRGB;
             btnRepStyleLine button = new btnRepStyleLine();
@@ -201,8 +207,12 @@ namespace GalvaLin.Tests
             IUniqueValueRenderer r = Uv(roads);
             Assert.Equal(new[] { "LTYPE", "LSIZE", "LCOLOR" }, Fields(r));
             Assert.Equal("_", r.FieldDelimiter);
-            Assert.Equal(new[] { "R1_.2_255", "Path_50_65280" }, Values(r));
-            ILineSymbol road = (ILineSymbol)r.get_Symbol("R1_.2_255");
+            Assert.Equal(new[] { "R1_0.2_255", "Path_50_65280", "R1_0_", "R1__255" }, Values(r));
+            Assert.Equal(5, Drawn(roads, Values(r).Select(r.get_Symbol).ToArray()));
+            // a null width or colour keeps the gallery symbol's own
+            Assert.Equal(3, ((ILineSymbol)r.get_Symbol("R1__255")).Width);
+            Assert.Equal(Colour(new SimpleLineSymbolClass().Color), Colour(((ILineSymbol)r.get_Symbol("R1_0_")).Color));
+            ILineSymbol road = (ILineSymbol)r.get_Symbol("R1_0.2_255");
             Assert.Contains("from 'Road'", road.ToString());
             Assert.Equal(1, road.Width);
             Assert.Equal("255,0,0", Colour(road.Color));
@@ -217,7 +227,8 @@ namespace GalvaLin.Tests
         {
             IMap map = Host.NewMap();
             Item("Lake", new SimpleFillSymbolClass());
-            FeatureLayerClass polys = Host.Layer("polys", Pg, "FTYPE,FCOLOR", new object[] { "W", 255 }, new object[] { "X", 65280 });
+            FeatureLayerClass polys = Host.Layer("polys", Pg, "FTYPE,FCOLOR", new object[] { "W", 255 }, new object[] { "X", 65280 },
+                new object[] { "W", null }, new object[] { "X", "abc" });
             map.AddLayer(polys);
             pubMap.Type_ColorModel = m2sColorModel.m2sColorRGB;
             btnRepStylePoly button = new btnRepStylePoly();
@@ -234,7 +245,11 @@ namespace GalvaLin.Tests
             Assert.Empty(ui.Messages);
             IUniqueValueRenderer r = Uv(polys);
             Assert.Equal(new[] { "FTYPE", "FCOLOR" }, Fields(r));
-            Assert.Equal(new[] { "W_255", "X_65280" }, Values(r));
+            Assert.Equal(new[] { "W_255", "X_65280", "W_", "X_abc" }, Values(r));
+            Assert.Equal(4, Drawn(polys, Values(r).Select(r.get_Symbol).ToArray()));
+            // a null or non-numeric colour keeps the symbol's own
+            Assert.Equal(Colour(new SimpleFillSymbolClass().Color), Colour(((IFillSymbol)r.get_Symbol("W_")).Color));
+            Assert.Equal("255,232,193", Colour(((IFillSymbol)r.get_Symbol("X_abc")).Color));
             IFillSymbol lake = (IFillSymbol)r.get_Symbol("W_255");
             Assert.Contains("from 'Lake'", lake.ToString());
             Assert.Equal("255,0,0", Colour(lake.Color));
@@ -246,7 +261,7 @@ namespace GalvaLin.Tests
         {
             IMap map = Host.NewMap();
             Item("Tree", new SimpleMarkerSymbolClass() { Style = esriSimpleMarkerStyle.esriSMSCircle });
-            FeatureLayerClass pts = Host.Layer("pts", Pt, "STYLE,SIZE,COLOR", new object[] { "T", 3.0, 0x10203040 });
+            FeatureLayerClass pts = Host.Layer("pts", Pt, "STYLE,SIZE,COLOR", new object[] { "T", 3.0, 0x10203040 }, new object[] { "T", null, null });
             map.AddLayer(pts);
             pubMap.Type_ColorModel = m2sColorModel.m2sColorRGB;
             btnRepStylePoint button = new btnRepStylePoint();
@@ -275,8 +290,13 @@ namespace GalvaLin.Tests
             Assert.Equal(m2sColorModel.m2sColorCMYK, pubMap.Type_ColorModel);
             IUniqueValueRenderer r = Uv(pts);
             Assert.Equal(new[] { "STYLE", "SIZE", "COLOR" }, Fields(r));
-            IMarkerSymbol tree = (IMarkerSymbol)r.get_Symbol(Values(r).Single());
-            Assert.Equal("T_3_" + 0x10203040, Values(r).Single());
+            IMarkerSymbol tree = (IMarkerSymbol)r.get_Symbol("T_3_" + 0x10203040);
+            Assert.Equal(new[] { "T_3_" + 0x10203040, "T__" }, Values(r));
+            Assert.Equal(2, Drawn(pts, Values(r).Select(r.get_Symbol).ToArray()));
+            // a null size or colour keeps the gallery symbol's own
+            IMarkerSymbol bare = (IMarkerSymbol)r.get_Symbol("T__");
+            Assert.Equal(new SimpleMarkerSymbolClass().Size, bare.Size);
+            Assert.Equal(Colour(new SimpleMarkerSymbolClass().Color), Colour(bare.Color));
             Assert.Contains("from 'Tree'", tree.ToString());
             Assert.Equal(8.50393701, tree.Size, 6);
             Assert.Equal("C16,32,48,64", Colour(tree.Color));
@@ -420,6 +440,18 @@ namespace GalvaLin.Tests
         static IRgbColor Rgb(int red, int green, int blue)
         {
             return new RgbColorClass() { Red = red, Green = green, Blue = blue };
+        }
+
+        /// <summary>How many of the layer's features its renderer draws with one of these symbols.</summary>
+        static int Drawn(FeatureLayerClass layer, params ISymbol[] symbols)
+        {
+            IFeatureCursor cursor = layer.FeatureClass.Search(null, true);
+            int count = 0;
+            for (IFeature f = cursor.NextFeature(); f != null; f = cursor.NextFeature())
+            {
+                count += symbols.Contains(layer.Renderer.get_SymbolByFeature(f)) ? 1 : 0;
+            }
+            return count;
         }
 
         static IUniqueValueRenderer Uv(FeatureLayerClass layer)
