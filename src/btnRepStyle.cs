@@ -57,7 +57,7 @@ namespace GalvaLin
         /// Optional second line field: its value is appended to the style name with an underscore,
         /// so it changes both the gallery name searched and the first part of each renderer key.
         /// </summary>
-        private string m_fStyleName22 = "";                     //线辅助字段
+        private string m_fAuxField2 = "";                       //线辅助字段
 
         private string m_fSizeField2 = "";                      //线要素尺寸字段名        
         private string m_fColorField2 = "";                     //线颜色字段名
@@ -110,7 +110,7 @@ namespace GalvaLin
 
 
             m_fStyleName2 = frmRepStyle.tbFieldStyleLine.Text;
-            m_fStyleName22 = frmRepStyle.tbFieldStyleFLine.Text;
+            m_fAuxField2 = frmRepStyle.tbFieldStyleFLine.Text;
             m_fSizeField2 = frmRepStyle.cmbSizeLine.Text;
             m_fColorField2 = frmRepStyle.cmbColorLine.Text;
 
@@ -215,8 +215,8 @@ namespace GalvaLin
         {
             // Without the style field the layer is left untouched and does not count toward the
             // caller's total.
-            int iFieId = pGFLyr.FeatureClass.FindField(m_fStyleName1);
-            if (-1 == iFieId) return false;
+            int iStyleField = pGFLyr.FeatureClass.FindField(m_fStyleName1);
+            if (-1 == iStyleField) return false;
 
             // An empty setting and a field missing from this layer both give -1, and every later
             // step treats -1 as not used.
@@ -274,7 +274,7 @@ namespace GalvaLin
                 {
                     // Convert.ToString turns a null (DBNull) value into an empty string, so such
                     // features get an empty first key part.
-                    string sStyleName = Convert.ToString(pFeature.get_Value(iFieId));
+                    string sStyleName = Convert.ToString(pFeature.get_Value(iStyleField));
 
                     sValue = sStyleName;
                     if (iColorField != -1)
@@ -401,11 +401,11 @@ namespace GalvaLin
         /// <returns></returns>
         private bool RenderPolylineLayerWithStyle(IGeoFeatureLayer pGFLyr, IStyleGallery pStyleGaller)
         {
-            int iFieId = pGFLyr.FeatureClass.FindField(m_fStyleName2);
-            if (-1 == iFieId) return false;
+            int iStyleField = pGFLyr.FeatureClass.FindField(m_fStyleName2);
+            if (-1 == iStyleField) return false;
             // With this field, 'Road' and '2' become the name 'Road_2', which is both the gallery
             // name searched and, as 'Road,2', the first two key parts.
-            int iFieId2 = (m_fStyleName22.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fStyleName22) : -1);
+            int iAuxField = (m_fAuxField2.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fAuxField2) : -1);
             int iSizeField = (m_fSizeField2.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fSizeField2) : -1);
             int iColorField = (m_fColorField2.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fColorField2) : -1);
 
@@ -421,7 +421,7 @@ namespace GalvaLin
             // comma delimiter matching the key built in the loop.
             IUniqueValueRenderer pRenderer = new UniqueValueRenderer();
             int iCount = 1;
-            if (-1 != iFieId2) iCount += 1;
+            if (-1 != iAuxField) iCount += 1;
             if (-1 != iColorField) iCount += 1;
             if (-1 != iSizeField) iCount += 1;
             pRenderer.FieldCount = iCount;
@@ -432,10 +432,10 @@ namespace GalvaLin
             iCount = 0;
             pRenderer.set_Field(iCount, m_fStyleName2);
             // The auxiliary field, when present, comes right after the style field.
-            if (-1 != iFieId2)
+            if (-1 != iAuxField)
             {
                 iCount += 1;
-                pRenderer.set_Field(iCount, m_fStyleName22);
+                pRenderer.set_Field(iCount, m_fAuxField2);
             }
 
             if (-1 != iColorField)
@@ -459,11 +459,11 @@ namespace GalvaLin
             {
                 while ((pFeature = pCursor.NextFeature()) != null)
                 {
-                    string sStyleName = Convert.ToString(pFeature.get_Value(iFieId));
+                    string sStyleName = Convert.ToString(pFeature.get_Value(iStyleField));
                     sValue = sStyleName;
-                    if (iFieId2 != -1)
+                    if (iAuxField != -1)
                     {
-                        string sColor = ((pFeature.get_Value(iFieId2)).ToString());
+                        string sColor = ((pFeature.get_Value(iAuxField)).ToString());
                         sValue += ("," + sColor);
                         sStyleName = sStyleName + "_" + sColor;
                     }
@@ -550,8 +550,8 @@ namespace GalvaLin
         /// </summary>
         private bool RenderPolygonLayerWithStyle(IGeoFeatureLayer pGFLyr, IStyleGallery pStyleGaller)
         {
-            int iFieId = pGFLyr.FeatureClass.FindField(m_fStyleName3);
-            if (-1 == iFieId) return false;
+            int iStyleField = pGFLyr.FeatureClass.FindField(m_fStyleName3);
+            if (-1 == iStyleField) return false;
             int iColorField = (m_fColorField3.Length > 0 ? pGFLyr.FeatureClass.FindField(m_fColorField3) : -1);
 
             IRgbColor pColor1 = new RgbColor();
@@ -588,7 +588,7 @@ namespace GalvaLin
             {
                 while ((pFeature = pCursor.NextFeature()) != null)
                 {
-                    string sStyleName = Convert.ToString(pFeature.get_Value(iFieId));
+                    string sStyleName = Convert.ToString(pFeature.get_Value(iStyleField));
                     sValue = sStyleName;
                     if (iColorField != -1)
                     {
