@@ -162,12 +162,12 @@ namespace GalvaLin
                 {
                     ESRI.ArcGIS.Carto.IUniqueValueRenderer pUniqRender = pClsRender as IUniqueValueRenderer;
                     bool bCodeType = false;
-                    string iFieldName = pUniqRender.get_Field(0);
+                    string sFieldName = pUniqRender.get_Field(0);
                     // Only the first renderer field decides how values are parsed: values of these
                     // two fields are read as hex codes, and all other values as comma-separated
                     // text.
-                    if (iFieldName == "M2S_AVL") bCodeType = true;
-                    else if (iFieldName == "M2S_CODE") bCodeType = true;
+                    if (sFieldName == "M2S_AVL") bCodeType = true;
+                    else if (sFieldName == "M2S_CODE") bCodeType = true;
                     for (int i = 0; i < pUniqRender.ValueCount; i++)
                     {
                         #region 匹配场地图例
@@ -240,9 +240,9 @@ namespace GalvaLin
                 {
                     ESRI.ArcGIS.Carto.IUniqueValueRenderer pUniqRender = pClsRender as IUniqueValueRenderer;
                     bool bCodeType = false;
-                    string iFieldName = pUniqRender.get_Field(0);
-                    if (iFieldName == "M2S_AVL") bCodeType = true;
-                    else if (iFieldName == "M2S_CODE") bCodeType = true;
+                    string sFieldName = pUniqRender.get_Field(0);
+                    if (sFieldName == "M2S_AVL") bCodeType = true;
+                    else if (sFieldName == "M2S_CODE") bCodeType = true;
                     for (int i = 0; i < pUniqRender.ValueCount; i++)
                     {
                         #region 匹配场地图例
@@ -254,9 +254,9 @@ namespace GalvaLin
                             // an underscore. For "0A1F", 0x0A1F >> 8 = 10 and 0x0A1F & 0xFF = 31,
                             // giving the key "10_31".
                             UInt32 u16Code = Convert.ToUInt32(sValue.Substring(0, 4), 16);
-                            string sB75_B67 = Convert.ToString(u16Code >> 8);
-                            string sB74_B63 = Convert.ToString(u16Code & 0xFF);
-                            sSymCode = sB75_B67 + "_" + sB74_B63;
+                            string sHighByte = Convert.ToString(u16Code >> 8);
+                            string sLowByte = Convert.ToString(u16Code & 0xFF);
+                            sSymCode = sHighByte + "_" + sLowByte;
                         }
                         else
                         {
@@ -310,9 +310,9 @@ namespace GalvaLin
                 {
                     ESRI.ArcGIS.Carto.IUniqueValueRenderer pUniqRender = pClsRender as IUniqueValueRenderer;
                     bool bCodeType = false;
-                    string iFieldName = pUniqRender.get_Field(0);
-                    if (iFieldName == "M2S_AVL") bCodeType = true;
-                    else if (iFieldName == "M2S_CODE") bCodeType = true;
+                    string sFieldName = pUniqRender.get_Field(0);
+                    if (sFieldName == "M2S_AVL") bCodeType = true;
+                    else if (sFieldName == "M2S_CODE") bCodeType = true;
                     for (int i = 0; i < pUniqRender.ValueCount; i++)
                     {
                         #region 匹配场地图例
