@@ -207,14 +207,14 @@ namespace GalvaLin
                             pColor.Black = System.Convert.ToInt32(strLegendCodeValue.Substring(10, 2), 16);
                             IMarkerSymbol curSymbol = markerSymbol as IMarkerSymbol;
                             //符号大小
-                            double iSymbolSize = 0.01 * System.Convert.ToInt32(strLegendCodeValue.Substring(20, 4), 16) * 2.83464567;
-                            if (iSymbolSize < 1)
-                                iSymbolSize = 1;
-                            if (iSymbolSize > 100)
-                                iSymbolSize = 100;
+                            double dSymbolSize = 0.01 * System.Convert.ToInt32(strLegendCodeValue.Substring(20, 4), 16) * 2.83464567;
+                            if (dSymbolSize < 1)
+                                dSymbolSize = 1;
+                            if (dSymbolSize > 100)
+                                dSymbolSize = 100;
                             // This changes the object returned by the gallery lookup directly; the
                             // clone above is made only for the default.
-                            curSymbol.Size = iSymbolSize;
+                            curSymbol.Size = dSymbolSize;
                             curSymbol.Color = pColor;
                             //添加唯一值项
                             pUniqueValueRenderer.AddValue(strLegendCodeValue, strLegendCode, curSymbol as ISymbol);
@@ -318,12 +318,12 @@ namespace GalvaLin
                             pColor.Black = System.Convert.ToInt32(strLegendCodeValue.Substring(10, 2), 16);
                             ILineSymbol pLineSymbol = curLineSymbol as ILineSymbol;
                             //符号大小
-                            double iSymbolSize = 0.01 * System.Convert.ToInt32(strLegendCodeValue.Substring(20, 4), 16) * 2.83464567;
-                            if (iSymbolSize < 1)
-                                iSymbolSize = 1;
-                            if (iSymbolSize > 100)
-                                iSymbolSize = 100;
-                            pLineSymbol.Width = iSymbolSize;
+                            double dSymbolSize = 0.01 * System.Convert.ToInt32(strLegendCodeValue.Substring(20, 4), 16) * 2.83464567;
+                            if (dSymbolSize < 1)
+                                dSymbolSize = 1;
+                            if (dSymbolSize > 100)
+                                dSymbolSize = 100;
+                            pLineSymbol.Width = dSymbolSize;
                             pLineSymbol.Color = pColor;
                             //添加唯一值项
                             pUniqueValueRenderer.AddValue(strLegendCodeValue, strLegendCode, pLineSymbol as ISymbol);
