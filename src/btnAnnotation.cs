@@ -796,8 +796,8 @@ namespace GalvaLin
                 ChangeMaplexEngine(pCurrentMap, strLabelEngine);                    //标注引擎切换。必要时候进行切换
                 string strAnnoField = dlgOption.cmbAnnField.Text;                   //待标注字段
                 string strAnnoFieldVert = dlgOption.cmbFieldVert.Text;              //横竖排定位字段
-                string strAnnoFiledRotation = dlgOption.cmbFieldRotate.Text;        //方位角字段
-                AnnotationAllLayers(pCurrentMap,strLabelEngine, strAnnoField, strAnnoFieldVert, strAnnoFiledRotation);  //标注可标注图层
+                string strAnnoFieldRotation = dlgOption.cmbFieldRotate.Text;        //方位角字段
+                AnnotationAllLayers(pCurrentMap,strLabelEngine, strAnnoField, strAnnoFieldVert, strAnnoFieldRotation);  //标注可标注图层
 
                 pCurrentMap.DelayEvents(false);
                 pCurrentMap.DelayDrawing(false);

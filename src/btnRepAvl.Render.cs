@@ -116,13 +116,13 @@ namespace GalvaLin
         private void RenderAllLayersAVL(IMap pMap, string pathOfAVL, string sRotateField)
         {
             // 针对每个图层匹配图例
-            ESRI.ArcGIS.esriSystem.UID pFuuUID = new UIDClass();
-            pFuuUID.Value = "{E156D7E5-22AF-11D3-9F99-00C04F6BC78E}"; // FeatureLayer
+            ESRI.ArcGIS.esriSystem.UID pFeatLayerUID = new UIDClass();
+            pFeatLayerUID.Value = "{E156D7E5-22AF-11D3-9F99-00C04F6BC78E}"; // FeatureLayer
 
             int count = 0;
             // The UID limits the enumeration to feature layers, and true descends into group
             // layers.
-            IEnumLayer pEnumLyr = pMap.get_Layers(pFuuUID, true);
+            IEnumLayer pEnumLyr = pMap.get_Layers(pFeatLayerUID, true);
             pEnumLyr.Reset();
             ILayer pLayer = null;
             while ((pLayer = pEnumLyr.Next()) != null)
