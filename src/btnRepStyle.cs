@@ -55,7 +55,7 @@ namespace GalvaLin
         private string m_fStyleName2 = "";                      //线字段名
         /// <summary>
         /// Optional second line field: its value is appended to the style name with an underscore,
-        /// so it changes both the gallery name searched and the first part of each renderer key.
+        /// so it changes the gallery name searched, and is the renderer field after the style field.
         /// </summary>
         private string m_fAuxField2 = "";                       //线辅助字段
 
